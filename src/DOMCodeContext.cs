@@ -127,7 +127,7 @@ namespace Gizmox.SoldeLia.Migration.Common
             {
                 // Basic names ignore case, so "Count" and "count" match here. Every other language
                 // compares them as different names.
-                case DOMCodeLanguage.Basic:
+                case DOMCodeLanguage.VBNET:
                     return string.Equals(strNameA, strNameB, StringComparison.InvariantCultureIgnoreCase);
                 default:
                     return string.Equals(strNameA, strNameB, StringComparison.InvariantCulture);

@@ -1456,17 +1456,7 @@ namespace Gizmox.SoldeLia.Migration.Common
 			{
 				objQueryJoin.Append(" INNER JOIN [Types] ON [Members].[Type]=[Types].[Id] ");
 
-				StringBuilder objSearchWhere = new StringBuilder("(");
-				// Member visibility from the context: private members only of the context type
-				// itself, protected members of its inherited types, public members always, and
-				// internal members of types in the context's assembly.
-				objSearchWhere.AppendFormat("([Members].[Modifier] & {0} = {0} AND [Members].[Type]={1})", (long)DOMDatabaseModifiers.Private, objContext.Id);
-				objSearchWhere.AppendFormat(" OR ([Members].[Modifier] & {0} = {0} AND [Members].[Type] in ({1}))", (long)DOMDatabaseModifiers.Protected, GetSearchIds(objContext.InheritedTypeIds));
-				objSearchWhere.AppendFormat(" OR ([Members].[Modifier] & {0} = {0})", (long)DOMDatabaseModifiers.Public);
-				objSearchWhere.AppendFormat(" OR ([Members].[Modifier] & {0} = {0} AND [Types].[Assembly] = {1})", (long)DOMDatabaseModifiers.Internal, objContext.AssemblyId);
-				objSearchWhere.Append(")");
-
-				SearchAppendWhere(objWhere, objSearchWhere.ToString());
+				SearchAppendWhere(objWhere, GetContextSearchCondition(objContext));
 			}
 
 			//Filtering is static
@@ -1512,10 +1502,6 @@ namespace Gizmox.SoldeLia.Migration.Common
 						if (!string.IsNullOrEmpty(strParameterTypesInheritance) && (!blnIgnoreParameterTypeInheritance) && (!objParameter.IgnoreParameterType))
 						{
 							objQuery.AppendFormat(" AND [MemberParameters_{0}].[ParameterType] IN ({1})\n", intTableIndex, strParameterTypesInheritance);
-						}
-						if (objWhere.Length > 0)
-						{
-							objWhere.Append(" AND");
 						}
 						intTableIndex++;
 					}
@@ -1566,6 +1552,71 @@ namespace Gizmox.SoldeLia.Migration.Common
 			objResults.AddGroup(objResultGroup);
 		}
 
+		/// <summary>
+		/// Member visibility from the context: private members only of the context type itself,
+		/// protected members of its inherited types, public members always, and internal members of
+		/// types in the context's assembly.
+		/// </summary>
+		private string GetContextSearchCondition(DOMDatabaseType objContext)
+		{
+			StringBuilder objSearchWhere = new StringBuilder("(");
+			objSearchWhere.AppendFormat("([Members].[Modifier] & {0} = {0} AND [Members].[Type]={1})", (long)DOMDatabaseModifiers.Private, objContext.Id);
+			objSearchWhere.AppendFormat(" OR ([Members].[Modifier] & {0} = {0} AND [Members].[Type] in ({1}))", (long)DOMDatabaseModifiers.Protected, GetSearchIds(objContext.InheritedTypeIds));
+			objSearchWhere.AppendFormat(" OR ([Members].[Modifier] & {0} = {0})", (long)DOMDatabaseModifiers.Public);
+			objSearchWhere.AppendFormat(" OR ([Members].[Modifier] & {0} = {0} AND [Types].[Assembly] = {1})", (long)DOMDatabaseModifiers.Internal, objContext.AssemblyId);
+			objSearchWhere.Append(")");
+			return objSearchWhere.ToString();
+		}
+
+		private void SearchTypesWithEvent(DOMDatabaseResults objResults, DOMDatabaseEventQueryItem objEventQuery)
+		{
+			SQLiteCommand objCommand = this.CreateCommand();
+			StringBuilder objQuery = new StringBuilder(string.Format("SELECT {0} FROM [Types]\n", GetTypesColumns("[Types].")));
+			StringBuilder objWhere = new StringBuilder();
+
+			objQuery.Append(" INNER JOIN [Members] ON [Members].[Type]=[Types].[Id] AND [Members].[Kind]=@Kind\n");
+			objCommand.Parameters.AddWithValue("@Kind", (int)DOMDatabaseEntityKind.Event);
+
+			//Filtering by name
+			if (objEventQuery.Name != null)
+			{
+				objQuery.AppendFormat(" AND [Members].[Name] in ({0})\n", this.GetSearchNameIdsQuery(objEventQuery.Name));
+			}
+
+			//Filtering context.
+			if (objEventQuery.Context != null)
+			{
+				SearchAppendWhere(objWhere, GetContextSearchCondition(objEventQuery.Context));
+			}
+
+			//The event handler type may be the requested type or any of its ancestors.
+			if ((objEventQuery.EventHandlerType != null) && !objEventQuery.IgnoreEventHandlerType)
+			{
+				objQuery.AppendFormat(" AND [Members].[MemberType] in ({0})\n", GetAssignableSearchTypeIds(objEventQuery.EventHandlerType, false));
+			}
+
+			if (objWhere.Length > 0)
+			{
+				objQuery.AppendFormat(" WHERE {0}", objWhere.ToString());
+			}
+
+			this.WriteLog("Evaluating event query item...");
+			objCommand.CommandText = objQuery.ToString();
+
+			DOMDatabaseGroupResults objResultGroup = new DOMDatabaseGroupResults(objEventQuery);
+			DOMDatabaseTypes objTypes = new DOMDatabaseTypes(this, this.GetReader(objCommand));
+			foreach (DOMDatabaseType objType in objTypes)
+			{
+				// Missing and implied types are left out of event search results.
+				if (!objType.IsMissing && !objType.IsImplied)
+				{
+					objResultGroup.AddType(objType);
+				}
+			}
+
+			objResults.AddGroup(objResultGroup);
+		}
+
 		private void SearchTypesWithMethod(DOMDatabaseResults objResults, DOMDatabaseMethodQueryItem objMethodQuery)
 		{
 			SQLiteCommand objCommand = this.CreateCommand();
@@ -1583,6 +1634,7 @@ namespace Gizmox.SoldeLia.Migration.Common
 			objQuery.Append(", [Members].[Modifier] [MemberModifier]");
 			objQuery.Append(", [Members].[Member] [MemberMember]");
 			objQuery.Append(", ifnull([MemberFiles].FileId,-1) AS MemberFileId, ifnull([MemberFiles].FileLine,-1) AS MemberFileLine, ifnull([Codes].Id,-1) AS MemberCodeId ");
+			objQuery.Append(", ifnull([MemberOverrided].OverridedMember,-1) AS MemberOverridedMember ");
 
 			StringBuilder objQueryTables = new StringBuilder(" FROM [Members]\n");
 			StringBuilder objQueryJoin = new StringBuilder();
@@ -1592,6 +1644,7 @@ namespace Gizmox.SoldeLia.Migration.Common
 			// LEFT JOINs keep methods with no code or file row; ifnull turns their ids into -1.
 			objQueryJoin.Append(" LEFT JOIN Codes ON [Members].Id = [Codes].Member ");
 			objQueryJoin.Append(" LEFT JOIN MemberFiles ON [Members].Id = [MemberFiles].MemberId ");
+			objQueryJoin.Append(" LEFT JOIN MemberOverrided ON [Members].Id = [MemberOverrided].Member ");
 
 			//Filtering by name
 			if (objMethodQuery.Name != null)
@@ -1667,8 +1720,9 @@ namespace Gizmox.SoldeLia.Migration.Common
 						objQueryTables.AppendFormat(" AND ([MemberParameters_{0}].[IsGeneric]=1 ", intTableIndex);
 						if (!blnIgnoreParameterTypeInheritance && !objParameter.IgnoreParameterType)
 						{
-							objQueryTables.AppendFormat(" OR [MemberParameters_{0}].[ParameterType] IN ({1}))\n", intTableIndex, strParameterTypesInheritance);
+							objQueryTables.AppendFormat(" OR [MemberParameters_{0}].[ParameterType] IN ({1})", intTableIndex, strParameterTypesInheritance);
 						}
+						objQueryTables.Append(")\n");
 					}
 					// The extra columns per parameter are read back as MemberParameter{N}Id,
 					// MemberParameter{N}Name and so on.
@@ -1697,9 +1751,11 @@ namespace Gizmox.SoldeLia.Migration.Common
 						objQueryTables.AppendFormat(" INNER JOIN [MemberArguments] [MemberArguments_{0}] ON [MemberArguments_{0}].[Member]=[Members].[Id] AND ([MemberArguments_{0}].[Index]={0} ", intTableIndex);
 						if (!blnIgnoreArgumentTypeInheritance && !objArgument.IgnoreArgumentType)
 						{
-							objQueryTables.AppendFormat(" OR [MemberArguments_{0}].[Argument] IN ({1}))\n", intTableIndex, objArgument.ArgumentType.Id.ToString());
+							objQueryTables.AppendFormat(" AND [MemberArguments_{0}].[Argument] IN ({1})", intTableIndex, objArgument.ArgumentType.Id.ToString());
 						}
+						objQueryTables.Append(")\n");
 					}
+					intTableIndex++;
 				}
 			}
 
@@ -1865,13 +1921,18 @@ namespace Gizmox.SoldeLia.Migration.Common
 		private long[] GetSearchNameIds(DOMDatabaseQueryName objName)
 		{
 			EnsureNames();
+			// A name that is not given is -2, which the type-name search reads as "not filtered".
+			if (objName == null)
+			{
+				return new long[] { -2 };
+			}
 			if (objName != null)
 			{
 				DOMDatabaseQueryNameComparison enmNameComparison = objName.Comparison;
 				string strName = objName.Value;
 				// An exact comparison does one dictionary lookup. The name is case-sensitive here
 				// and the result is { -1 } when it is unknown.
-				if (enmNameComparison == DOMDatabaseQueryNameComparison.Exact)
+				if (enmNameComparison == DOMDatabaseQueryNameComparison.Normal)
 				{
 					long lngNameId = -1;
 					mobjDBNames.TryGetValue(strName, out lngNameId);
@@ -2272,14 +2333,15 @@ namespace Gizmox.SoldeLia.Migration.Common
 					}
 					objErrors.Add(objCodeError);
 				}
-				// An error is also filed under its type id, unless that equals the source id, so a
-				// type's list also shows errors raised inside its members.
-				if ((objCodeError.TypeId != -1) && (objCodeError.SourceId != objCodeError.TypeId))
+				// An error is also filed under its declaring type's reference id, unless that is the
+				// source itself, so a type's list also shows errors raised inside its members.
+				long lngTypeReferenceId = (objCodeError.TypeId != -1) ? objCodeError.DeclaringType.Reference.Id : -1;
+				if ((lngTypeReferenceId != -1) && (objCodeError.SourceId != lngTypeReferenceId))
 				{
 					List<DOMDatabaseCodeError> objErrors = null;
-					if (!mobjDBErrorsBySourceId.TryGetValue(objCodeError.TypeId, out objErrors))
+					if (!mobjDBErrorsBySourceId.TryGetValue(lngTypeReferenceId, out objErrors))
 					{
-						mobjDBErrorsBySourceId[objCodeError.TypeId] = objErrors = new List<DOMDatabaseCodeError>();
+						mobjDBErrorsBySourceId[lngTypeReferenceId] = objErrors = new List<DOMDatabaseCodeError>();
 					}
 					objErrors.Add(objCodeError);
 				}

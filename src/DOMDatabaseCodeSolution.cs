@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Data.SQLite;
-using Gizmox.SoldeLia.Migration.Extensions;
 
 namespace Gizmox.SoldeLia.Migration.Common
 {

@@ -1,5 +1,4 @@
 using System;
-using Gizmox.SoldeLia.Migration.Common.Code;
 
 namespace Gizmox.SoldeLia.Migration.Common
 {

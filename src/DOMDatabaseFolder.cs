@@ -1,5 +1,4 @@
 using System;
-using Gizmox.SoldeLia.Common;
 
 namespace Gizmox.SoldeLia.Migration.Common
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Gizmox.SoldeLia.Migration.Common.Code;
 
 namespace Gizmox.SoldeLia.Migration.Common
 {

@@ -944,10 +944,10 @@ namespace Gizmox.SoldeLia.Migration.Common
         private void SaveReportImagesToFolder(string strReportPath )
         {
             Image objWhiteLogoImage = Properties.Resources.AssessmentToolWhiteLogo;
-            objWhiteLogoImage.Save(String.Format("{0}\\AssessmentToolWhiteLogo.png", strReportPath));
+            objWhiteLogoImage.Save(Path.Combine(strReportPath, "AssessmentToolWhiteLogo.png"));
 
             Image objCloudMoveLogoImage = Properties.Resources.CloudMoveWhiteLogo;
-            objCloudMoveLogoImage.Save(String.Format("{0}\\CloudMoveWhiteLogo.png", strReportPath));
+            objCloudMoveLogoImage.Save(Path.Combine(strReportPath, "CloudMoveWhiteLogo.png"));
  
         }
 

@@ -2050,6 +2050,7 @@ namespace Gizmox.SoldeLia.Migration.Common
                     if (objCodeReference != null)
                     {
                         DOMDatabaseMember objMember = objCodeReference.Member;
+                        FocusMember(objMember);
                     }
                 }
             }

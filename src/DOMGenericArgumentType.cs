@@ -6,7 +6,6 @@ using Mono.Cecil;
 using System.Reflection;
 using System.Collections.Generic;
 
-using Gizmox.SoldeLia.Common;
 using System.Collections;
 
 #endregion

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Gizmox.SoldeLia.Common.Interfaces;
 
 namespace Gizmox.SoldeLia.Migration.Common
 {

@@ -594,6 +594,21 @@ namespace Gizmox.SoldeLia.Migration.Common
             return null;
         }
 
+        /// <summary>
+        /// Returns object ofType type in the model without a context. A provider that does not model
+        /// reflection types gives null for it, and the type is then looked up by its full name.
+        /// </summary>
+        /// <param name="objType">A reflection type</param>
+        public DOMType GetType(Type objType)
+        {
+            DOMType objDOMType = this.GetType(objType, null);
+            if (objDOMType == null)
+            {
+                objDOMType = this.GetType(objType.FullName, null);
+            }
+            return objDOMType;
+        }
+
         public DOMType GetType(string strFullName, DOMElement objContext)
         {
             DOMType objType = null;

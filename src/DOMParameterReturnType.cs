@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Gizmox.SoldeLia.Migration.Serialization;
 
 namespace Gizmox.SoldeLia.Migration.Common
 {

@@ -147,7 +147,7 @@ namespace Gizmox.SoldeLia.Migration.Common
                 // qualified.
                 if (strTypeName.Contains('.'))
                 {
-                    objType = DOMType.Mappings.GetType(string.Format("{0}.{1}",
+                    objType = this.Mappings.GetType(string.Format("{0}.{1}",
                                     this.Namespace,
                                     strTypeName),
                                     objTypeReference.Context, objTypeReference.TypeArguments);
@@ -170,7 +170,7 @@ namespace Gizmox.SoldeLia.Migration.Common
                             // this branch.
                             if (strTypeName.StartsWith(strTypeAlias))
                             {
-                                objType = DOMType.Mappings.GetType(string.Format("{0}.{1}",
+                                objType = this.Mappings.GetType(string.Format("{0}.{1}",
                                         objDOMCodeImport.Namespace, strTypeName.Substring(strTypeAlias.Length)),
                                         objTypeReference.Context, objTypeReference.TypeArguments);
 
@@ -185,7 +185,7 @@ namespace Gizmox.SoldeLia.Migration.Common
                     // Last resort for a dotted name. This result is returned even if it is
                     // missing, so the caller always receives the mappings' answer for the name as
                     // written.
-                    objType = DOMType.Mappings.GetType(strTypeName,
+                    objType = this.Mappings.GetType(strTypeName,
                                objTypeReference.Context, objTypeReference.TypeArguments);
                 }
                 else
@@ -217,7 +217,7 @@ namespace Gizmox.SoldeLia.Migration.Common
                     // the analysed source. Other types resolve the bare name globally.
                     if (this.IsCode)
                     {
-                        objType = DOMType.Mappings.GetType(string.Format("{0}.{1}",
+                        objType = this.Mappings.GetType(string.Format("{0}.{1}",
                                     this.Namespace,
                                     strTypeName),
                                     objTypeReference.Context, objTypeReference.TypeArguments);
@@ -231,7 +231,7 @@ namespace Gizmox.SoldeLia.Migration.Common
                         {
                             if (string.IsNullOrEmpty(objDOMCodeImport.Alias))
                             {
-                                objType = DOMType.Mappings.GetType(string.Format("{0}.{1}",
+                                objType = this.Mappings.GetType(string.Format("{0}.{1}",
                                         objDOMCodeImport.Namespace, strTypeName),
                                         objTypeReference.Context, objTypeReference.TypeArguments);
 
@@ -250,7 +250,7 @@ namespace Gizmox.SoldeLia.Migration.Common
                                 // language's case rules.
                                 if (DOMCodeContext.IsSameName(this.Language, objDOMCodeImport.Alias, strTypeName))
                                 {
-                                    objType = DOMType.Mappings.GetType(
+                                    objType = this.Mappings.GetType(
                                        string.Format(objDOMCodeImport.Namespace),
                                        objTypeReference.Context, objTypeReference.TypeArguments);
 
@@ -265,7 +265,7 @@ namespace Gizmox.SoldeLia.Migration.Common
                     else
                     {
                         {
-                            objType = DOMType.Mappings.GetType(strTypeName,
+                            objType = this.Mappings.GetType(strTypeName,
                                     objTypeReference.Context, objTypeReference.TypeArguments);
                         }
                     }
@@ -493,13 +493,13 @@ namespace Gizmox.SoldeLia.Migration.Common
 								{
 									// An alias may name either a namespace or a type. The
 									// namespace is preferred when both exist.
-									DOMNamespace objNSType = DOMType.Mappings.GetNamespace(objDOMCodeImport.Namespace);
+									DOMNamespace objNSType = this.Mappings.GetNamespace(objDOMCodeImport.Namespace);
 									if (objNSType != null)
 									{
 										return objNSType;
 									}
 
-									DOMType objType = DOMType.Mappings.GetType(objDOMCodeImport.Namespace, objMemberReference.Context, 
+									DOMType objType = this.Mappings.GetType(objDOMCodeImport.Namespace, objMemberReference.Context, 
 										objMemberReference.TypeArguments);
 									if (objType != null)
 									{
@@ -793,7 +793,7 @@ namespace Gizmox.SoldeLia.Migration.Common
             {
                 if (this.mobjMappedType == null && this.IsMapped)
                 {
-                    this.mobjMappedType = DOMType.Mappings.GetTargetType(this);
+                    this.mobjMappedType = this.Mappings.GetTargetType(this);
                 }
 
                 return this.mobjMappedType;
@@ -972,7 +972,7 @@ namespace Gizmox.SoldeLia.Migration.Common
 						this.menmDOMTypeKind = DOMTypeKind.Control;
 					}
 
-					else if (DOMType.Mappings.IsInteropType(this))
+					else if (this.Mappings.IsInteropType(this))
                     {
                         this.menmDOMTypeKind = DOMTypeKind.ComObject;
                     }
@@ -1082,7 +1082,7 @@ namespace Gizmox.SoldeLia.Migration.Common
             {
                 if (!this.mblnIsCommon.HasValue)
                 {
-                    this.mblnIsCommon = DOMType.Mappings.IsCommonType(this);
+                    this.mblnIsCommon = this.Mappings.IsCommonType(this);
                 }
 
                 return this.mblnIsCommon.Value;
@@ -1095,7 +1095,7 @@ namespace Gizmox.SoldeLia.Migration.Common
             {
                 if (!this.mblnIsSource.HasValue)
                 {
-                    this.mblnIsSource = DOMType.Mappings.IsSourceType(this);
+                    this.mblnIsSource = this.Mappings.IsSourceType(this);
                 }
 
                 return this.mblnIsSource.Value;
@@ -1108,7 +1108,7 @@ namespace Gizmox.SoldeLia.Migration.Common
             {
                 if (!this.mblnIsCode.HasValue)
                 {
-                    this.mblnIsCode = DOMType.Mappings.IsCodeType(this);
+                    this.mblnIsCode = this.Mappings.IsCodeType(this);
                 }
 
                 return this.mblnIsCode.Value;

@@ -170,10 +170,10 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 		private static bool IsVisible(Type objType)
 		{
 			//For nested types, we'll check the types declaring type visibility
-			if(objType.IsNestedFamily)
+			if(objType.IsNestedFamily || objType.IsNestedPublic)
 			{
-				// A protected nested type counts as visible exactly when its declaring type does;
-				// other nested types fall through to IsPublic, which is false for them.
+				// A protected or public nested type counts as visible exactly when its declaring
+				// type does; other nested types fall through to IsPublic, which is false for them.
 				return IsVisible(objType.DeclaringType);
 			}
 

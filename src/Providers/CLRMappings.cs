@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.XPath;
 using System.Reflection;
-using Gizmox.SoldeLia.Common.Resources;
-using Gizmox.SoldeLia.Common;
 
 namespace Gizmox.SoldeLia.Migration.Common.Providers
 {
@@ -47,6 +45,11 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 		/// each key holds a list rather than a single type.
 		/// </summary>
 		private Dictionary<string, List<DOMType>> mobjTypesByFullName = new Dictionary<string, List<DOMType>>();
+		/// <summary>
+		/// The namespaces of the indexed types, one instance per name; types without a namespace
+		/// share the empty-string one.
+		/// </summary>
+		private Dictionary<string, DOMNamespace> mobjNamespaces = new Dictionary<string, DOMNamespace>();
 			
 		/// <summary>
 		/// Creates a new isntance of the type <see cref="CLRMappings"/> not based on a mappings file.
@@ -317,6 +320,13 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 
 				//Add to list
 				objTypes.Add(objType);	
+
+				//Register the type's namespace
+				string strNamespaceName = objType.Namespace ?? string.Empty;
+				if (!mobjNamespaces.ContainsKey(strNamespaceName))
+				{
+					mobjNamespaces[strNamespaceName] = new DOMNamespace(this, strNamespaceName);
+				}
 			}
 			
 			//Add to loaded assemblies list
@@ -365,6 +375,19 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 			// When nothing matches, an empty array is returned rather than null, so callers can
 			// iterate without a null check.
 			return new DOMType[0];
+		}
+		#endregion
+
+		#region GetNamespace
+		/// <summary>
+		/// Gets the namespace of the loaded types by its full name, or null if no loaded type has it.
+		/// </summary>
+		/// <param name="strNamespace">The namespace full name; null is the empty namespace.</param>
+		public override DOMNamespace GetNamespace(string strNamespace)
+		{
+			DOMNamespace objNamespace = null;
+			mobjNamespaces.TryGetValue(strNamespace ?? string.Empty, out objNamespace);
+			return objNamespace;
 		}
 		#endregion
 

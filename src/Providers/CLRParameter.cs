@@ -161,6 +161,15 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 			}
 		}
 		
+
+		/// <summary>
+		/// Not supported for reflected parameters, as for IL parameters.
+		/// </summary>
+		public override DOMParameter MakeGenericParameter(DOMType objType)
+		{
+			throw new NotSupportedException();
+		}
+
 		#endregion Methods
 	}
 }

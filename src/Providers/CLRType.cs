@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Reflection;
 using System.Reflection.Emit;
-using Gizmox.SoldeLia.Migration.CLRParsing;
 
 namespace Gizmox.SoldeLia.Migration.Common.Providers
 {

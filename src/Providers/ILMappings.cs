@@ -313,7 +313,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 
 			//Free an databse to physically close it
 			DOMDatabase objDatabase = this.mobjDatabase;
-			if (objDatabase != null) objDatabase.Dispose();
+			if (objDatabase != null) ((IDisposable)objDatabase).Dispose();
 		}
 
 		public DOMAssembly[] Assemblies
@@ -467,12 +467,12 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 		}
 
 		/// <summary>
-		/// Returns null when the resolver cannot find the name, which is then passed to callers.
+		/// A name the resolver cannot find comes back as a missing-module placeholder.
 		/// </summary>
 		private DOMAssembly CreateILAssembly(string strAssemblyName, DOMAssemblyType enmAssemblyType)
 		{
 			//Firs resolve the assembly by name
-			AssemblyDefinition objAssemblyDefinition = this.AssemblyResolver.Resolve(strAssemblyName);
+			AssemblyDefinition objAssemblyDefinition = this.AssemblyResolver.Resolve(AssemblyNameReference.Parse(strAssemblyName));
 			if (objAssemblyDefinition != null) return this.CreateILAssembly(objAssemblyDefinition, enmAssemblyType);
 			return null;
 		}

@@ -299,6 +299,15 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 		}
 
 		/// <summary>
+		/// Gets the overrided property or null if not
+		/// </summary>
+		public override DOMProperty GetOverridedProperty()
+		{
+			// IL properties never report IsOverride, so there is none, as for IL methods.
+			return null;
+		}
+
+		/// <summary>
 		/// Returns a String that represents the current Object.
 		/// </summary>
 		/// <returns>A String that represents the current Object.</returns>

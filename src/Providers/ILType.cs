@@ -4,7 +4,6 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
     using System.Collections.Generic;
     using System.Reflection;
 
-    using Gizmox.SoldeLia.Migration.Mappings;
 
     using Mono.Cecil;
 

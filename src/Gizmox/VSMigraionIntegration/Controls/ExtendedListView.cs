@@ -451,6 +451,11 @@ namespace Gizmox.VSMigraionIntegration.Controls
     public void Bind()
     {
       // Fresh lists replace the old ones, so IsChecked values set on earlier items are dropped.
+      // The virtual size is reset first, so a redraw meanwhile asks for no item of the old count.
+      if (this.VirtualMode)
+      {
+        this.VirtualListSize = 0;
+      }
       mobjFilteredItems = new List<ExtendedListViewItem>();
       mobjItems = new List<ExtendedListViewItem>();
 

@@ -574,8 +574,9 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
                     objReport.Details.Country = mobjContryCombo.Text;
                 }
 
-                // Application types, position and remarks are optional and are copied even when a
-                // required field is missing.
+                // Telephone, application types, position and remarks are optional and are copied
+                // even when a required field is missing.
+                objReport.Details.Telephone = mobjTelephoneTextBox.Text;
                 objReport.Details.ApplicationTypes = GetApplicationTypes();
                 objReport.Details.Position = mobjPositionCombo.Text;
                 objReport.Details.Remarks = mobjRemarksTextBox.Text;
@@ -659,9 +660,12 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
             {
                 if (mstrReportFile != null)
                 {
-                    // Opens the saved report with the program Windows associates with its file
-                    // type.
-                    Process.Start(mstrReportFile);
+                    // Opens the saved report with the program associated with its file type;
+                    // on Unix through xdg-open, since a shell execute of a document fails there.
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                        Process.Start("xdg-open", string.Format("\"{0}\"", mstrReportFile));
+                    else
+                        Process.Start(mstrReportFile);
                     return;
                 }
                 MessageBox.Show("Could not generate report.");

@@ -2,7 +2,6 @@
 
 using System.Windows.Forms;
 
-using ZedGraph;
 
 using Gizmox.SoldeLia;
 using Gizmox.SoldeLia.Migration.Common;

@@ -292,8 +292,8 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 		/// <param name="e">The <see cref="System.Windows.Forms.KeyEventArgs"/> instance containing the event data.</param>
 		internal void OnWizardFormKeyDown(object sender, KeyEventArgs e)
 		{
-			// Ctrl+Alt+D opens the database viewer, but only once mappings with a database are
-			// available.
+			// Ctrl+Alt+D opens the database viewer and Ctrl+Alt+Q a new query's editor, but only
+			// once mappings with a database are available.
 			if (e.Alt && e.Control)
 			{
 				if (e.KeyCode == Keys.D)
@@ -302,6 +302,14 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 					if (objDatabase != null)
 					{
 						objDatabase.ShowViewer();
+					}
+				}
+				else if (e.KeyCode == Keys.Q)
+				{
+					DOMDatabase objDatabase = CurrentDatabase;
+					if (objDatabase != null)
+					{
+						objDatabase.CreateQuery().ShowEditor();
 					}
 				}
 			}

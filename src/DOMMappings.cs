@@ -602,7 +602,7 @@ namespace Gizmox.SoldeLia.Migration.Common
         public DOMType GetType(Type objType)
         {
             DOMType objDOMType = this.GetType(objType, null);
-            if (objDOMType == null)
+            if (objDOMType == null && objType != null)
             {
                 objDOMType = this.GetType(objType.FullName, null);
             }

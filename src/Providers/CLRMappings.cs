@@ -447,8 +447,20 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 				//Check if this mapping is of source type.
 				if (objSourceType.IsSource)
 				{
-					//Try to get target type name by mapping name.
-					string strTargetTypeName = this.GetTargetTypeName(objSourceType);
+					//Try to get target type name from this file's type and namespace mappings, then by mapping name.
+					string strTargetTypeName;
+					string strTargetNamespace;
+					if (!mobjTypeMappings.TryGetValue(objSourceType.FullName, out strTargetTypeName))
+					{
+						if (!string.IsNullOrEmpty(objSourceType.Namespace) && mobjNamespaceMappings.TryGetValue(objSourceType.Namespace, out strTargetNamespace))
+						{
+							strTargetTypeName = String.Format("{0}.{1}", strTargetNamespace, GetTypeNameWithNesting(objSourceType));
+						}
+						else
+						{
+							strTargetTypeName = this.GetTargetTypeName(objSourceType);
+						}
+					}
 
 					//Check if we have a target type name.
 					if (!string.IsNullOrEmpty(strTargetTypeName))

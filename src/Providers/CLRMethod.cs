@@ -124,6 +124,18 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 		}
 
 		/// <summary>
+		/// An override takes its slot from a base definition other than itself.
+		/// </summary>
+		public override bool IsOverride
+		{
+			get
+			{
+				MethodInfo objMethodInfo = this.mobjMethod as MethodInfo;
+				return objMethodInfo != null && objMethodInfo.GetBaseDefinition() != objMethodInfo;
+			}
+		}
+
+		/// <summary>
 		/// A flag indicating if this method is family
 		/// </summary>
 		public override bool IsFamily

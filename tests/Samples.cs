@@ -80,7 +80,7 @@ namespace SampleApp
 			return new string[] { strApp, strLibrary };
 		}
 
-		private static string CompileOne(string strFile, string strSource, params string[] arrReferences)
+		internal static string CompileOne(string strFile, string strSource, params string[] arrReferences)
 		{
 			CompilerParameters objParameters = new CompilerParameters(arrReferences, strFile);
 			objParameters.GenerateExecutable = strFile.EndsWith(".exe");

@@ -87,7 +87,7 @@ namespace Known
 				string strFile = objMappings.Database.CreateReport(null).Save(strFolder);
 
 				Assert.Equal(Path.Combine(strFolder, "Report.htm"), strFile);
-				string[] arrImages = Regex.Matches(File.ReadAllText(strFile), "src=\"([^\"]+)\"").Cast<Match>().Select(objMatch => objMatch.Groups[1].Value).ToArray();
+				string[] arrImages = Regex.Matches(File.ReadAllText(strFile), "src=[\"']([^\"']+)[\"']").Cast<Match>().Select(objMatch => objMatch.Groups[1].Value).ToArray();
 				Assert.Contains("AssessmentToolWhiteLogo.png", arrImages);
 				Assert.All(arrImages, strImage => Assert.True(File.Exists(Path.Combine(strFolder, strImage)), strImage));
 			}

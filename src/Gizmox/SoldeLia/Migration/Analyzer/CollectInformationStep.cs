@@ -103,6 +103,8 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 			this.Controls.Add(this.mobjProgressLabel);
 			this.Controls.Add(this.mobjProgressBar);
 			this.Name = "CollectInformationStep";
+			this.AutoScaleDimensions = new SizeF(6F, 13F);
+			this.AutoScaleMode = AutoScaleMode.Font;
 			this.ResumeLayout(false);
 		}
 	}

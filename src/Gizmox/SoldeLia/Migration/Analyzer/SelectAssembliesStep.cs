@@ -139,6 +139,8 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 			this.Controls.Add(this.mobjAddButton);
 			this.Controls.Add(this.mobjRemoveButton);
 			this.Name = "SelectAssembliesStep";
+			this.AutoScaleDimensions = new SizeF(6F, 13F);
+			this.AutoScaleMode = AutoScaleMode.Font;
 			this.ResumeLayout(false);
 		}
 	}

@@ -56,6 +56,8 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 			this.mobjWelcomeLabel.Text = "Choose the assemblies of your application, set the role of each assembly it references, and the wizard collects their types, members and code into a database. It then generates a report that you can show, save or send.\r\n\r\nClick Next to begin.";
 			this.Controls.Add(this.mobjWelcomeLabel);
 			this.Name = "WelcomeStep";
+			this.AutoScaleDimensions = new SizeF(6F, 13F);
+			this.AutoScaleMode = AutoScaleMode.Font;
 			this.ResumeLayout(false);
 		}
 	}

@@ -194,13 +194,16 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 			this.mobjStepPanel.Dock = DockStyle.Fill;
 			this.mobjButtonPanel = new Panel();
 			this.mobjButtonPanel.Dock = DockStyle.Bottom;
-			this.mobjButtonPanel.Height = 45;
+			this.mobjButtonPanel.Size = new Size(600, 45);
 			this.mobjPreviousButton = CreateButton("mobjPreviousButton", "< Previous", 276, delegate { LoadPreviousStep(); });
 			this.mobjNextButton = CreateButton("mobjNextButton", "Next >", 357, delegate { LoadNextStep(); });
 			this.mobjCloseButton = CreateButton("mobjCloseButton", "Close", 438, delegate { Close(); });
 			this.mobjHelpButton = CreateButton("mobjHelpButton", "Help", 519, new EventHandler(OnHelpButtonClick));
 			this.Controls.Add(this.mobjStepPanel);
 			this.Controls.Add(this.mobjButtonPanel);
+			// Scaled with the font, as the steps are, so their designed layout fits.
+			this.AutoScaleDimensions = new SizeF(6F, 13F);
+			this.AutoScaleMode = AutoScaleMode.Font;
 			this.ClientSize = new Size(600, 455);
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;

@@ -185,11 +185,11 @@ namespace Gizmox.SoldeLia.Migration.Common {
                     sbdResult.Append("=");
                 }
 
-                sbdResult.Append(strValue);
-
                 if (blnAddGetPrefix) {
                     sbdResult.Append("?");
                 }
+
+                sbdResult.Append(strValue);
 
                 if (blnIgnoreCase) {
                     sbdResult.Append("^");

@@ -1542,10 +1542,12 @@ namespace Gizmox.SoldeLia.Migration.Common
 			DOMDatabaseTypes objTypes = new DOMDatabaseTypes(this, this.GetReader(objCommand));
 			foreach (DOMDatabaseType objType in objTypes)
 			{
-				// Missing and implied types are left out of member search results.
+				// Missing and implied types are left out of member search results. The reader
+				// makes new instances, and results match types by reference, so the loaded type
+				// is added.
 				if (!objType.IsMissing && !objType.IsImplied)
 				{
-					objResultGroup.AddType(objType);
+					objResultGroup.AddType(this.GetDatabaseType(objType.Id));
 				}
 			}
 
@@ -1607,10 +1609,12 @@ namespace Gizmox.SoldeLia.Migration.Common
 			DOMDatabaseTypes objTypes = new DOMDatabaseTypes(this, this.GetReader(objCommand));
 			foreach (DOMDatabaseType objType in objTypes)
 			{
-				// Missing and implied types are left out of event search results.
+				// Missing and implied types are left out of event search results. The reader
+				// makes new instances, and results match types by reference, so the loaded type
+				// is added.
 				if (!objType.IsMissing && !objType.IsImplied)
 				{
-					objResultGroup.AddType(objType);
+					objResultGroup.AddType(this.GetDatabaseType(objType.Id));
 				}
 			}
 
@@ -1713,16 +1717,11 @@ namespace Gizmox.SoldeLia.Migration.Common
 					// position N also joins the params-array parameter when N >= [Parameters], so
 					// extra arguments all fall onto the params parameter.
 					objQueryTables.AppendFormat(" INNER JOIN [MemberParameters] [MemberParameters_{0}] ON [MemberParameters_{0}].[Member]=[Members].[Id] AND ([MemberParameters_{0}].[Index]={0} OR ([Members].[Modifier] & {1} = {1} AND {0}>=[Members].[Parameters] AND [MemberParameters_{0}].[IsParamArray]=1))\n", intTableIndex, (long)DOMDatabaseModifiers.HasParams);
-					if (!string.IsNullOrEmpty(strParameterTypesInheritance))
+					if (!string.IsNullOrEmpty(strParameterTypesInheritance) && !blnIgnoreParameterTypeInheritance && !objParameter.IgnoreParameterType)
 					{
-						// A generic parameter accepts any argument type. The IN list of type ids
-						// is added only when parameter types are not ignored.
-						objQueryTables.AppendFormat(" AND ([MemberParameters_{0}].[IsGeneric]=1 ", intTableIndex);
-						if (!blnIgnoreParameterTypeInheritance && !objParameter.IgnoreParameterType)
-						{
-							objQueryTables.AppendFormat(" OR [MemberParameters_{0}].[ParameterType] IN ({1})", intTableIndex, strParameterTypesInheritance);
-						}
-						objQueryTables.Append(")\n");
+						// A generic parameter accepts any argument type. The type condition is
+						// added only when parameter types are not ignored.
+						objQueryTables.AppendFormat(" AND ([MemberParameters_{0}].[IsGeneric]=1 OR [MemberParameters_{0}].[ParameterType] IN ({1}))\n", intTableIndex, strParameterTypesInheritance);
 					}
 					// The extra columns per parameter are read back as MemberParameter{N}Id,
 					// MemberParameter{N}Name and so on.
@@ -5452,6 +5451,9 @@ namespace Gizmox.SoldeLia.Migration.Common
 			{
 				this.EnsureTransaction();
 				this.mobjDBTransaction.UpdateDatabaseTypeBase(objDOMType.Id, lngBaseTypeId);
+				// Registered as a base given on creation is, so this session's searches see it.
+				RegisterTypeFlattenedBaseTypes(objDOMType.Id, lngBaseTypeId);
+				RegisterTypeBaseTypes(objDOMType.Id, lngBaseTypeId);
 			}
 		}
 		#endregion

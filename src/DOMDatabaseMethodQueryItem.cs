@@ -27,8 +27,8 @@ namespace Gizmox.SoldeLia.Migration.Common
 		#region C'Tor/D'Tor...
 
 		/// <summary>
-		/// Sets the name at construction; the public constructor leaves it null, and Equals and
-		/// DisplayValue then read it through a null reference.
+		/// Sets the name at construction; the public constructor leaves it null, which
+		/// DisplayValue and Equals read as "[NotSet]".
 		/// </summary>
 		internal DOMDatabaseMethodQueryItem( DOMDatabaseQuery objDatabaseQuery , DOMDatabaseQueryName objName ) : base( objDatabaseQuery )
 		{
@@ -266,7 +266,7 @@ namespace Gizmox.SoldeLia.Migration.Common
 		{
 			DOMDatabaseMethodQueryItem objMethodQueryItem = objQueryItem as DOMDatabaseMethodQueryItem;
 			if( ( objMethodQueryItem != null ) && 
-				( Name.Value == objMethodQueryItem.Name.Value ) &&
+				( (string)Name == (string)objMethodQueryItem.Name ) &&
 				( ReturnType == objMethodQueryItem.ReturnType ) &&
 				( IsStatic == objMethodQueryItem.IsStatic ) &&
 				( IgnoreArguments == objMethodQueryItem.IgnoreArguments ) &&

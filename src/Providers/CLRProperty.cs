@@ -122,6 +122,20 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 
             return null;
         }
+
+        /// <summary>
+        /// Returns the index parameters of an indexed property.
+        /// </summary>
+        public override DOMPropertyParameter[] GetIndexParameters()
+        {
+            ParameterInfo[] arrIndexParameters = this.mobjProperty.GetIndexParameters();
+            DOMPropertyParameter[] arrParameters = new DOMPropertyParameter[arrIndexParameters.Length];
+            for (int intIndex = 0; intIndex < arrParameters.Length; intIndex++)
+            {
+                arrParameters[intIndex] = new CLRPropertyParameter(this, arrIndexParameters[intIndex]);
+            }
+            return arrParameters;
+        }
         #endregion //Methods
 
         #region DOM Members

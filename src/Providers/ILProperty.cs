@@ -299,6 +299,19 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 		}
 
 		/// <summary>
+		/// Returns the index parameters of an indexed property.
+		/// </summary>
+		public override DOMPropertyParameter[] GetIndexParameters()
+		{
+			DOMPropertyParameter[] arrParameters = new DOMPropertyParameter[this.mobjProperty.Parameters.Count];
+			for (int intIndex = 0; intIndex < arrParameters.Length; intIndex++)
+			{
+				arrParameters[intIndex] = new ILPropertyParameter(this, this.mobjProperty.Parameters[intIndex]);
+			}
+			return arrParameters;
+		}
+
+		/// <summary>
 		/// Gets the overrided property or null if not
 		/// </summary>
 		public override DOMProperty GetOverridedProperty()

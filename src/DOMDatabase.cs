@@ -1538,20 +1538,26 @@ namespace Gizmox.SoldeLia.Migration.Common
 			this.WriteLog("Evaluating member query item...");
 			objCommand.CommandText = objQuery.ToString();
 
-			DOMDatabaseGroupResults objResultGroup = new DOMDatabaseGroupResults(objMemberQuery);
+			objResults.AddGroup(GetSearchedTypesGroup(objMemberQuery, objCommand));
+		}
+
+		/// <summary>
+		/// Groups the types a member or event search read. Missing and implied types are left out.
+		/// The reader makes new instances, and results match types by reference, so the loaded
+		/// type is added.
+		/// </summary>
+		private DOMDatabaseGroupResults GetSearchedTypesGroup(DOMDatabaseQueryItem objQueryItem, SQLiteCommand objCommand)
+		{
+			DOMDatabaseGroupResults objResultGroup = new DOMDatabaseGroupResults(objQueryItem);
 			DOMDatabaseTypes objTypes = new DOMDatabaseTypes(this, this.GetReader(objCommand));
 			foreach (DOMDatabaseType objType in objTypes)
 			{
-				// Missing and implied types are left out of member search results. The reader
-				// makes new instances, and results match types by reference, so the loaded type
-				// is added.
 				if (!objType.IsMissing && !objType.IsImplied)
 				{
 					objResultGroup.AddType(this.GetDatabaseType(objType.Id));
 				}
 			}
-
-			objResults.AddGroup(objResultGroup);
+			return objResultGroup;
 		}
 
 		/// <summary>
@@ -1605,20 +1611,7 @@ namespace Gizmox.SoldeLia.Migration.Common
 			this.WriteLog("Evaluating event query item...");
 			objCommand.CommandText = objQuery.ToString();
 
-			DOMDatabaseGroupResults objResultGroup = new DOMDatabaseGroupResults(objEventQuery);
-			DOMDatabaseTypes objTypes = new DOMDatabaseTypes(this, this.GetReader(objCommand));
-			foreach (DOMDatabaseType objType in objTypes)
-			{
-				// Missing and implied types are left out of event search results. The reader
-				// makes new instances, and results match types by reference, so the loaded type
-				// is added.
-				if (!objType.IsMissing && !objType.IsImplied)
-				{
-					objResultGroup.AddType(this.GetDatabaseType(objType.Id));
-				}
-			}
-
-			objResults.AddGroup(objResultGroup);
+			objResults.AddGroup(GetSearchedTypesGroup(objEventQuery, objCommand));
 		}
 
 		private void SearchTypesWithMethod(DOMDatabaseResults objResults, DOMDatabaseMethodQueryItem objMethodQuery)

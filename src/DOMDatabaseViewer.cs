@@ -1935,14 +1935,19 @@ namespace Gizmox.SoldeLia.Migration.Common
 
             if (nodex != null && nodey != null)
             {
-                // When x is one of the two folder nodes, it sorts before y whatever y is.
-                if (nodex.Text == "Base Types")
+                // The two folder nodes sort before any other node, "Base Types" first by text. A
+                // node must compare equal to itself: Mono's sort throws otherwise.
+                if (nodex is DOMDatabaseViewerTypesNode && nodey is DOMDatabaseViewerTypesNode)
+                {
+                    return nodex.Text.CompareTo(nodey.Text);
+                }
+                else if (nodex is DOMDatabaseViewerTypesNode)
                 {
                     return -1;
                 }
-                else if (nodex.Text == "Derived Types")
+                else if (nodey is DOMDatabaseViewerTypesNode)
                 {
-                    return -1;
+                    return 1;
                 }
                 else if (nodex is DOMDatabaseViewerMethodNode && nodey is DOMDatabaseViewerPropertyNode)
                 {

@@ -1655,14 +1655,7 @@ namespace Gizmox.SoldeLia.Migration.Common
 			{
 				objQueryJoin.Append(" INNER JOIN [Types] ON [Members].[Type]=[Types].[Id] ");
 
-				StringBuilder objSearchWhere = new StringBuilder("(");
-				objSearchWhere.AppendFormat("([Members].[Modifier] & {0} = {0} AND [Members].[Type]={1})", (long)DOMDatabaseModifiers.Private, objContext.Id);
-				objSearchWhere.AppendFormat(" OR ([Members].[Modifier] & {0} = {0} AND [Members].[Type] in ({1}))", (long)DOMDatabaseModifiers.Protected, GetSearchIds(objContext.InheritedTypeIds));
-				objSearchWhere.AppendFormat(" OR ([Members].[Modifier] & {0} = {0})", (long)DOMDatabaseModifiers.Public);
-				objSearchWhere.AppendFormat(" OR ([Members].[Modifier] & {0} = {0} AND [Types].[Assembly] = {1})", (long)DOMDatabaseModifiers.Internal, objContext.AssemblyId);
-				objSearchWhere.Append(")");
-
-				SearchAppendWhere(objWhere, objSearchWhere.ToString());
+				SearchAppendWhere(objWhere, GetContextSearchCondition(objContext));
 			}
 
 			//'IsStatic' condition type.

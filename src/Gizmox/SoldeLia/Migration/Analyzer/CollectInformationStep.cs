@@ -58,11 +58,11 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 						{
 							mobjProgressLabel.Text = string.Format("Collecting {0}...", objAssembly.ShortName);
 							Application.DoEvents();
+							// LoadTypes commits what it wrote.
 							objDatabase.LoadTypes(objAssembly);
 						}
 						mobjProgressBar.Value++;
 					}
-					objDatabase.Commit();
 				}
 				catch (Exception objException)
 				{

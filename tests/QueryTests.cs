@@ -54,38 +54,31 @@ namespace AssessmentTool.Tests
 		}
 
 		[Fact]
-		public void TheFileViewerListsTheFoldersAndFilesUnderTheProjectRoot()
+		public void TheFileViewerListsTheFoldersDownToEachAnalysedAssemblyAndTheTypesDeclaredInIt()
 		{
-			using (ILMappings objMappings = new ILMappings(Samples.NewFolder(), "Files", true, true))
+			using (ILMappings objMappings = Samples.Analyse())
+			using (DOMDatabaseFileViewer objViewer = new DOMDatabaseFileViewer(objMappings.Database))
 			{
-				DOMDatabase objDatabase = objMappings.Database;
-				DOMDatabaseFile objMain = objDatabase.GetDatabaseFile("src/Forms/Main.cs");
-				objDatabase.GetDatabaseFile("src\\Program.cs");
-				objDatabase.GetDatabaseFile("/App.config");
-				objDatabase.CreateDatabaseFileRelation(objDatabase.CreateDatabaseType(null, "SampleApp", "MainForm", "SampleApp", null, DOMDatabaseTypeKind.Class, DOMDatabaseModifiers.Public), objMain);
-
-				using (DOMDatabaseFileViewer objViewer = new DOMDatabaseFileViewer(objDatabase))
+				objViewer.Show();
+				TreeView objTree = (TreeView)objViewer.Controls.Find("mobjFolderTree", true)[0];
+				ListView objTypes = (ListView)objViewer.Controls.Find("mobjTypesList", true)[0];
+				foreach (string strFile in Samples.Files)
 				{
-					objViewer.Show();
-					TreeView objTree = (TreeView)objViewer.Controls.Find("mobjFolderTree", true)[0];
-					Func<TreeNode, string> GetChildren = objNode =>
+					// Each folder of the assembly's path is a node under the single root.
+					TreeNode objNode = objTree.Nodes.Cast<TreeNode>().Single();
+					foreach (string strItem in strFile.Split(new char[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries))
 					{
 						objNode.Expand();
-						return string.Join(",", objNode.Nodes.Cast<TreeNode>().Select(objChild => objChild.Text).OrderBy(strText => strText));
-					};
-					TreeNode objRoot = objTree.Nodes.Cast<TreeNode>().Single();
-					Assert.Equal("App.config,src", GetChildren(objRoot));
-					TreeNode objSource = objRoot.Nodes.Cast<TreeNode>().Single(objNode => objNode.Text == "src");
-					Assert.Equal("Forms,Program.cs", GetChildren(objSource));
-					TreeNode objForms = objSource.Nodes.Cast<TreeNode>().Single(objNode => objNode.Text == "Forms");
-					Assert.Equal("Main.cs", GetChildren(objForms));
+						objNode = objNode.Nodes.Cast<TreeNode>().Single(objChild => objChild.Text == strItem);
+					}
 
-					// Selecting a file lists the types declared in it.
-					objTree.SelectedNode = objForms.Nodes[0];
-					ListView objTypes = (ListView)objViewer.Controls.Find("mobjTypesList", true)[0];
-					Assert.Equal("MainForm", objTypes.Items.Cast<ListViewItem>().Single().Text);
-					objViewer.Close();
+					// Selecting the file lists the types declared in it; <Module>, named alike in
+					// every assembly, is stored once and left aside.
+					objTree.SelectedNode = objNode;
+					string strTypes = string.Join(",", objTypes.Items.Cast<ListViewItem>().Select(objItem => objItem.Text).Where(strText => strText != "<Module>").OrderBy(strText => strText));
+					Assert.Equal(strFile.EndsWith(".exe") ? "MainForm,MainStore" : "Store", strTypes);
 				}
+				objViewer.Close();
 			}
 		}
 

@@ -594,6 +594,18 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         }
 
         /// <summary>
+        /// Gets the code file.
+        /// </summary>
+        /// <value>The code file.</value>
+        public override string CodeFile
+        {
+            get
+            {
+                return this.mobjILAssembly.AssemblyFile;
+            }
+        }
+
+        /// <summary>
         /// Gets the constructors.
         /// </summary>
         /// <returns></returns>

@@ -47,10 +47,20 @@ namespace Gizmox.SoldeLia.Migration.Common.Controls
 			if (this.mobjTimer != null)
 			{
 				this.mobjTimer.Stop();
+				this.mobjTimer.Dispose();
 				// Clearing the field lets a later Start create a new timer; the ad currently shown
 				// stays in place.
 				this.mobjTimer = null;
 			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				this.Stop();
+			}
+			base.Dispose(disposing);
 		}
 
 		private void ShowAd()

@@ -33,10 +33,10 @@ namespace Gizmox.SoldeLia.Migration.Common
             // Base initialization runs first, before this class reads its own ordinals.
             base.Initialize(objReader, strColumnPrefix);
 
-            mintIdOrdinal = objReader.GetOrdinal("Id");
+            mintIdOrdinal = objReader.GetOrdinal(strColumnPrefix + "Id");
             // The "Name" column holds the name identifier, not the text, and it is passed as the
             // name id.
-            mintNameIdOrdinal = objReader.GetOrdinal("Name");
+            mintNameIdOrdinal = objReader.GetOrdinal(strColumnPrefix + "Name");
         }
 
         /// <summary>

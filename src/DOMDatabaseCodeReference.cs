@@ -254,7 +254,13 @@ namespace Gizmox.SoldeLia.Migration.Common
                     }
                     catch (Exception)
                     {
-                        EventLog.WriteEntry("ddddd:error", string.Format("aaa:{0}", this.MemberId));
+                        try
+                        {
+                            EventLog.WriteEntry("ddddd:error", string.Format("aaa:{0}", this.MemberId));
+                        }
+                        catch (Exception)
+                        {
+                        }
                     }
                 }
 

@@ -1015,11 +1015,11 @@ namespace Gizmox.SoldeLia.Migration.Common
 
             // Calculates the precentage of project complexity based on the number of various work items of the project.
             double dblProjectComplexityPrecentage = dblReportCount > 0
-                ? (dblHighComplexityLinesOfCodes * dblHighComplexityPrecent +
-                dblMediumComplexityLinesOfCodes * dblMediumComplexityPrecent +
-                dblLowComplexityLinesOfCodes * dblLowComplexityPrecent +
-                dblVeryLowComplexityLinesOfCodes * dblVeryLowComplexityPrecent +
-                dblTrivialComplexityLinesOfCodes * dblTrivialComplexityPrecent) / dblReportCount
+                ? (dblHighComplexitySavingPrecentage * dblHighComplexityPrecent +
+                dblMediumComplexitySavingPrecentage * dblMediumComplexityPrecent +
+                dblLowComplexitySavingPrecentage * dblLowComplexityPrecent +
+                dblVeryLowComplexitySavingPrecentage * dblVeryLowComplexityPrecent +
+                dblTrivialComplexitySavingPrecentage * dblTrivialComplexityPrecent) / 100
                 : 0;
 
             // Both products are percent times percent, so dividing by 100 brings the sum back to a

@@ -158,6 +158,10 @@ namespace Gizmox.SoldeLia.Migration.Common
             /// </summary>
             internal void FillDescription(Control.ControlCollection objDescriptionControls)
             {
+                for (int intIndex = objDescriptionControls.Count - 1; intIndex >= 0; intIndex--)
+                {
+                    objDescriptionControls[intIndex].Dispose();
+                }
                 objDescriptionControls.Clear();
                 FillDescription(new DOMDatabaseViewerDescription(objDescriptionControls), FillModifierEnum());
             }

@@ -501,9 +501,9 @@ namespace Gizmox.SoldeLia.Migration.Common
                 // on this value.
                 if (this.mstrFullName == null)
                 {   
-                    // The definition's full name, with its generic marker removed, is passed as
-                    // the format string, and the argument names are the single format argument.
-                    this.mstrFullName = string.Format(DOMElement.GetValueOrEmptyStringWithGenericRemoval(this.mobjDOMType.FullName), this.GetTypeArgumentsFullName());
+                    // The definition's full name, with its generic marker removed, is followed
+                    // directly by the argument names.
+                    this.mstrFullName = string.Format("{0}{1}", DOMElement.GetValueOrEmptyStringWithGenericRemoval(this.mobjDOMType.FullName), this.GetTypeArgumentsFullName());
                 }
 
                 return this.mstrFullName;

@@ -636,10 +636,9 @@ namespace Gizmox.SoldeLia.Migration.Common
 
                     #region Pointer Type
 
-                    // This is a separate if, not an else-if of the array check. A name ending in
-                    // "[]" therefore also falls into the final else, where its plain-name
-                    // resolution overwrites the array result and is cached under the "[]" name.
-                    if (strFullName.EndsWith("*"))
+                    // This is an else-if of the array check, so a name ending in "[]" keeps its
+                    // array result and does not fall into the final plain-name branch.
+                    else if (strFullName.EndsWith("*"))
                     {
                         DOMType objPointerType = this.GetType(strFullName.Substring(0, strFullName.Length - 1), objContext);
                         if (objPointerType != null)

@@ -165,8 +165,8 @@ namespace Gizmox.SoldeLia.Migration.Common
 			get
 			{
 				if (mobjResolutionType != null) return this.mobjResolutionType.IsCode;
-				// Unresolved, this returns base.IsSource, not base.IsCode.
-				return base.IsSource;
+				// Unresolved, this returns base.IsCode.
+				return base.IsCode;
 			}
 		}
 		#endregion IsCode

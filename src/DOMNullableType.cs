@@ -157,9 +157,9 @@ namespace Gizmox.SoldeLia.Migration.Common
 			{
 				if (this.mstrName == null)
 				{
-					// The short name gets a trailing "&", e.g. "Int32&", while the full name gets
-					// "?"; both are cached on first read.
-					this.mstrName = string.Format("{0}&", this.mobjElementType.Name);
+					// The short name gets a trailing "?", e.g. "Int32?", as does the full name;
+					// both are cached on first read.
+					this.mstrName = string.Format("{0}?", this.mobjElementType.Name);
 				}
 				return this.mstrName;
 			}
@@ -445,9 +445,8 @@ namespace Gizmox.SoldeLia.Migration.Common
 		{
 			get
 			{
-				// Returns true regardless of the element type, so callers testing IsArray also
-				// match this wrapper.
-				return true;
+				// A nullable wrapper is never an array.
+				return false;
 			}
 		}
 
@@ -795,7 +794,7 @@ namespace Gizmox.SoldeLia.Migration.Common
 		{
 			get
 			{
-				// Reports false even though Name carries a trailing "&".
+				// A nullable wrapper is never by reference.
 				return false;
 			}
 		}

@@ -41,6 +41,11 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 				this.mobjDOMDatabaseReport = objDatabase.CreateReport(this);
 		    }
 
+		    if (this.mblnIsDisposing)
+		    {
+		        return;
+		    }
+
 		    this.mobjProgressLabel.Text = "Done.";
 		    this.mblnIsGenerateReportStepDone = true;
 
@@ -98,6 +103,10 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 		#region IDOMDatabaseReportClient Members
 		void IDOMDatabaseReportClient.Log(string strMessage)
 		{
+			if (this.mblnIsDisposing)
+			{
+				return;
+			}
 			this.mobjProgressLabel.Text = strMessage;
 			// Report generation runs on the UI thread inside OnActivateStep, so pending messages
 			// are pumped here to repaint the label and keep the ad view running.
@@ -106,12 +115,20 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
 
 		void IDOMDatabaseReportClient.SetProgressRange(int intMinimumValue, int intMaximumValue)
 		{
+			if (this.mblnIsDisposing)
+			{
+				return;
+			}
 			this.mobjProgressBar.Minimum = intMinimumValue;
 			this.mobjProgressBar.Maximum = intMaximumValue;
 		}
 
 		void IDOMDatabaseReportClient.SetProgress(int intProgress)
 		{
+			if (this.mblnIsDisposing)
+			{
+				return;
+			}
 			// Throws if the value falls outside the range last set by SetProgressRange.
 			this.mobjProgressBar.Value = intProgress;
 		}

@@ -640,15 +640,14 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
             if (EnsureReport())
             {
                 string strReportArchive = GetReportArchiveFileName();
-                // The archive is built only when no file exists at that path. An existing archive
-                // is returned as it is.
-                if (File.Exists(strReportArchive) == false)
-                {
-                    ZipArchive objZipFile = ZipArchive.Create(strReportArchive);
-                    objZipFile.Open();
-                    objZipFile.AddDirecotory(this.GetReportDirectory());
-                    objZipFile.Close();
-                }
+                // Any archive already at that path is removed, and the archive is built again from
+                // the report as it is now.
+                if (File.Exists(strReportArchive))
+                    File.Delete(strReportArchive);
+                ZipArchive objZipFile = ZipArchive.Create(strReportArchive);
+                objZipFile.Open();
+                objZipFile.AddDirecotory(this.GetReportDirectory());
+                objZipFile.Close();
                 return strReportArchive;
             }
             return null;

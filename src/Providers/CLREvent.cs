@@ -51,9 +51,8 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 			}
 			this.mobjEvent = objEvent;
 			this.mobjType = objType;
-			// Only the public add accessor is kept; events with a non-public add method leave this
-			// null and all visibility flags then read false.
-			this.mobjAddMethod = this.mobjEvent.GetAddMethod();
+			// The add accessor is kept whether public or not; the visibility flags are read from it.
+			this.mobjAddMethod = this.mobjEvent.GetAddMethod(true);
 		}
 
 		#endregion Constructors
@@ -148,7 +147,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 		/// <returns></returns>
 		public override DOMMethod GetAddMethod()
 		{
-			// Unlike the constructor, this passes true so non-public accessors are also found.
+			// Like the constructor, this passes true so non-public accessors are also found.
 			MethodBase objMethod = this.mobjEvent.GetAddMethod(true);
 			if (objMethod != null)
 			{

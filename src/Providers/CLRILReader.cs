@@ -263,7 +263,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 
                 // 1 byte operand statement
                 case OperandType.ShortInlineI:
-                    Byte intByteValue = ReadByte();
+                    SByte intByteValue = ReadSByte();
                     return new CLRILInstruction(this, intLine, objOpCode, intByteValue);
 
                 // 4 byte operand statement

@@ -123,8 +123,8 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 		/// <param name="strMappingsFile"></param>
 		private void Load(XPathNavigator objXPathNavigator)
 		{
-			//Select mappings
-			this.Load(objXPathNavigator.Select("//Mappings/Namepsaces/Namespace|//Mappings/Types/Type|//Mappings/Assemblies/Assembly"));
+			//Select mappings; a "Namepsaces" section, the spelling this reader once required, still loads
+			this.Load(objXPathNavigator.Select("//Mappings/Namespaces/Namespace|//Mappings/Namepsaces/Namespace|//Mappings/Types/Type|//Mappings/Assemblies/Assembly"));
 		}
 
 		/// <summary>

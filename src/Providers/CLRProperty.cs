@@ -147,10 +147,9 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         {
             get
             {
-                // GetAccessors() returns only public accessors, so a property with no public
-                // accessor leaves the loop empty and is reported private; one with a public getter
-                // is not.
-                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors())
+                // GetAccessors(true) includes non-public accessors, so the property is reported
+                // private only when every accessor is private.
+                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors(true))
                 {
                     if (!objMethod.IsPrivate)
                     {
@@ -173,9 +172,9 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
                 {
                     bool blnProtected = false;
 
-                    // Protected if any public accessor is family-only; since GetAccessors()
-                    // returns public accessors only, this is false for every property it can see.
-                    foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors())
+                    // Protected if any accessor is family-only; GetAccessors(true) includes
+                    // non-public accessors.
+                    foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors(true))
                     {
                         if (objMethod.IsFamily)
                         {
@@ -260,7 +259,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
                 if (!this.mblnIsOverride.HasValue)
                 {
                     bool blnIsOverride = false;
-                    foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors())
+                    foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors(true))
                     {
                         // For an accessor that overrides, GetBaseDefinition returns the method on
                         // the first type that declared the slot; for a new virtual or non-virtual
@@ -287,7 +286,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
             // accessor walk.
             if ((this.mobjOverridedProperty == null) && (this.IsOverride))
             {
-                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors())
+                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors(true))
                 {
                     MethodInfo objBaseDefinition = objMethod.GetBaseDefinition();
 
@@ -298,10 +297,9 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
                         // name contains an underscore still resolves, because only the first one
                         // is cut.
                         string strName = objBaseDefinition.Name.Substring(objBaseDefinition.Name.IndexOf('_') + 1);
-                        // Only Public and NonPublic are passed, with no Instance or Static flag,
-                        // so this lookup matches no property and yields null; GetProperty below
-                        // then returns null for that input.
-                        PropertyInfo objBasePropertyDefinition = objBaseDefinition.DeclaringType.GetProperty(strName, BindingFlags.Public | BindingFlags.NonPublic);
+                        // Public and non-public instance properties are searched, since only
+                        // instance properties can be overridden.
+                        PropertyInfo objBasePropertyDefinition = objBaseDefinition.DeclaringType.GetProperty(strName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 
                         DOMType objBaseDeclaringType = CLRType.GetType(this.Mappings, objBaseDefinition.DeclaringType);
                         if (objBaseDeclaringType != null)
@@ -329,7 +327,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         {
             get
             {
-                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors())
+                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors(true))
                 {
                     // Sealed if any accessor is final; a non-virtual accessor implementing an
                     // interface is also final, so it counts here.
@@ -347,8 +345,8 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         {
             get
             {
-                // Abstract if any one public accessor is abstract, not necessarily both.
-                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors())
+                // Abstract if any one accessor is abstract, not necessarily both.
+                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors(true))
                 {
                     if (objMethod.IsAbstract)
                     {
@@ -364,7 +362,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         {
             get
             {
-                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors())
+                foreach (MethodInfo objMethod in this.mobjProperty.GetAccessors(true))
                 {
                     // Interface implementations are virtual too, so this is true for them even
                     // without the virtual keyword.

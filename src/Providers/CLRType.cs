@@ -87,16 +87,12 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         /// <returns></returns>
         public override IEnumerable<string> GetEnumNames()
         {
-            // Names are built in the order of GetEnumValues, so the n-th name matches the n-th
-            // value. For a generic type, GetEnumValues is empty, so this becomes an empty array.
+            // Enum.GetNames lists the names in the order of GetEnumValues, so the n-th name matches
+            // the n-th value, and values that share a number keep their own names. For a generic
+            // type, GetEnumValues is empty, so this becomes an empty array.
             if (marrEnumNames == null)
             {
-                List<string> objNames = new List<string>();
-                foreach (object enumValue in GetEnumValues())
-                {
-                    objNames.Add(GetEnumValueName(enumValue));
-                }
-                marrEnumNames = objNames.ToArray();
+                marrEnumNames = mobjType.IsGenericType ? new string[0] : Enum.GetNames(mobjType);
             }
             return marrEnumNames;
         }

@@ -131,7 +131,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
                 if (objMemberReference != null)
                 {
                     // A later reference with the same token replaces the earlier one.
-                    objReferencedMembers[objMemberReference.MetadataToken] = objMemberReference;
+                    AddReference(objReferencedMembers, objMemberReference);
                 }
             }
         }
@@ -144,9 +144,28 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
                 {
                     // The local variable's type counts as a reference even when no instruction
                     // names it.
-                    objReferencedMembers[objVariableTypeRefernce.MetadataToken] = objVariableTypeRefernce;
+                    AddReference(objReferencedMembers, objVariableTypeRefernce);
                 }
             }
+        }
+
+        private static void AddReference(Dictionary<MetadataToken, MemberReference> objReferencedMembers, MemberReference objMemberReference)
+        {
+            MetadataToken objToken = objMemberReference.MetadataToken;
+            if (objToken.RID == 0)
+            {
+                // Unassigned tokens are shared by distinct types, so each distinct name gets its own key
+                // taken from the top of the RID range.
+                foreach (MemberReference objExisting in objReferencedMembers.Values)
+                {
+                    if (objExisting.MetadataToken.RID == 0 && objExisting.FullName == objMemberReference.FullName)
+                    {
+                        return;
+                    }
+                }
+                objToken = new MetadataToken(objToken.TokenType, (uint)(0x00FFFFFF - objReferencedMembers.Count));
+            }
+            objReferencedMembers[objToken] = objMemberReference;
         }
         #endregion
     }

@@ -358,17 +358,17 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 					{
 						if (objTypeReference.IsArray)
 						{
-							objResultType = this.GetType(objTypeReference.GetElementType(), objContext);
+							objResultType = this.GetType(((TypeSpecification)objTypeReference).ElementType, objContext);
 							if (objResultType != null) objResultType = objResultType.MakeArrayType();
 						}
 						else if (objTypeReference.IsByReference)
 						{
-							objResultType = this.GetType(objTypeReference.GetElementType(), objContext);
+							objResultType = this.GetType(((TypeSpecification)objTypeReference).ElementType, objContext);
 							if (objResultType != null) objResultType = objResultType.MakeByRefType();
 						}
 						else if (objTypeReference.IsPointer)
 						{
-							objResultType = this.GetType(objTypeReference.GetElementType(), objContext);
+							objResultType = this.GetType(((TypeSpecification)objTypeReference).ElementType, objContext);
 							if (objResultType != null) objResultType = objResultType.MakePointerType();
 						}
 						else

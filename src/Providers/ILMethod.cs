@@ -127,8 +127,8 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         /// </summary>
         public override bool IsProtectedInternal
         {
-            // Reads the family-and-assembly flag.
-            get { return mobjMethod.IsFamilyAndAssembly; }
+            // Reads the family-or-assembly flag.
+            get { return mobjMethod.IsFamilyOrAssembly; }
         }
 
         /// <summary>
@@ -136,9 +136,9 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         /// </summary>
         public override bool IsGeneric
         {
-            // Reads IsGenericInstance, not HasGenericParameters, so a generic method definition
-            // reports false here.
-            get { return mobjMethod.IsGenericInstance; }
+            // Reads HasGenericParameters, so a generic method definition
+            // reports true here.
+            get { return mobjMethod.HasGenericParameters; }
         }
 
 

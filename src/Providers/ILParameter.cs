@@ -101,9 +101,8 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
 		{
 			get
 			{
-				// IsOut is derived from the pointer flag of the resolved type, not from Cecil's
-				// own out flag.
-				return this.ParameterType.IsPointer;
+				// IsOut is read from Cecil's own out flag on the parameter definition.
+				return this.mobjParameter.IsOut;
 			}
 		}
 

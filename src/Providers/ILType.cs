@@ -450,9 +450,9 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         {
             get
             {
-                // The check relies on the definition's IsFunctionPointer flag, so a type without a
-                // definition is never treated as a delegate.
-                return this.mobjTypeDefinition != null && this.mobjTypeDefinition.IsFunctionPointer;
+                // The check relies on the definition's base type being System.MulticastDelegate, so
+                // a type without a definition is never treated as a delegate.
+                return this.mobjTypeDefinition != null && this.mobjTypeDefinition.BaseType != null && this.mobjTypeDefinition.BaseType.FullName == "System.MulticastDelegate";
             }
         }
 
@@ -575,7 +575,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         {
             get
             {
-                return this.mobjTypeDefinition != null && this.mobjTypeDefinition.IsNestedFamilyAndAssembly;
+                return this.mobjTypeDefinition != null && this.mobjTypeDefinition.IsNestedFamilyOrAssembly;
             }
         }
 

@@ -3932,11 +3932,11 @@ namespace Gizmox.SoldeLia.Migration.Common
 
 							if (objType.IsEnum)
 							{
-								foreach (object objEnumValue in objType.GetEnumValues())
+								foreach (string strEnumName in objType.GetEnumNames())
 								{
 									// Enum values are stored as members of kind Enum, whose type
 									// is the enum itself.
-									objDatabaseType.CreateMember(objType.GetEnumValueName(objEnumValue), objDatabaseType, DOMDatabaseEntityKind.Enum, GetModifiers(objType, DOMDatabaseModifiers.InvariantStatic), null, -1, null);
+									objDatabaseType.CreateMember(strEnumName, objDatabaseType, DOMDatabaseEntityKind.Enum, GetModifiers(objType, DOMDatabaseModifiers.InvariantStatic), null, -1, null);
 								}
 							}
 							else

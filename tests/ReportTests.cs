@@ -27,6 +27,17 @@ namespace AssessmentTool.Tests
 			public void SetProgress(int intProgress) { Progress = intProgress; }
 		}
 
+		private class LineRecorder : DOMDatabaseReport.UnorderedListRenderer
+		{
+			internal readonly List<string> Lines = new List<string>();
+
+			public override void WriteItem(string strItemText) { Lines.Add(strItemText); }
+			public override void WriteItem(string strItemText, string strClass) { Lines.Add(strItemText); }
+			public override void WriteItem(string strItemText, int intIndntationLeft) { Lines.Add(strItemText); }
+			public override void WriteLine(string strLineText) { Lines.Add(strLineText); }
+			public override void Flush() { }
+		}
+
 		private const string KnownSource = @"
 namespace Known
 {
@@ -75,6 +86,13 @@ namespace Known
 				double dblManual = System.Math.Round(100 * (objReport.InvalidReportEntitiesReferenceCount + objReport.WarningReportEntitiesReferenceCount) / dblTotal, 2);
 				Assert.Equal(dblManual, objReport.ManualWorkPrecentage);
 				Assert.Equal(100 - dblManual, objReport.AutomaticWorkPrecentage);
+
+				// The project's saving weighs each complexity's saving by its share of the manual
+				// work, and automatic work saves 96%.
+				LineRecorder objLines = new LineRecorder();
+				objReport.RenderReportSavingIndicators(objLines);
+				double dblComplexity = objLines.Lines.Select(strLine => Regex.Match(strLine, @"^([\d.]+)% of the manual work is .* saves you ([\d.]+)%")).Where(objMatch => objMatch.Success).Sum(objMatch => double.Parse(objMatch.Groups[1].Value) * double.Parse(objMatch.Groups[2].Value)) / 100;
+				Assert.Equal(string.Format("Upgrading this project will save you {0}% compared to rewriting.", System.Math.Round((objReport.ManualWorkPrecentage * dblComplexity + objReport.AutomaticWorkPrecentage * 96) / 100, 2)), objLines.Lines.Last());
 			}
 		}
 
@@ -142,6 +160,15 @@ namespace Known
 				string strMail = File.ReadAllText(Directory.GetFiles(strOutbox, "*.eml").Single());
 				Assert.Contains("To: sales@vendor.example", strMail);
 				Assert.Contains("filename=Report.zip", strMail.Replace("\"", ""));
+
+				// Changed details are sent in a new archive.
+				objCompany.Text = "Another Company";
+				((Button)objStep.Controls.Find("mobjSendReportButton", true)[0]).PerformClick();
+				using (ZipFile objZip = new ZipFile(strArchive))
+				using (StreamReader objReader = new StreamReader(objZip.GetInputStream(objZip.Cast<ZipEntry>().Single(objEntry => objEntry.Name.EndsWith("Report.htm")))))
+				{
+					Assert.Contains("Company: Another Company", objReader.ReadToEnd());
+				}
 				objForm.Close();
 			}
 		}

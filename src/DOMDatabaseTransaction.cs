@@ -118,8 +118,8 @@ namespace Gizmox.SoldeLia.Migration.Common
         SQLiteParameter mobjDBMemberVariableInsertTypeParameter;
 
         SQLiteCommand mobjDBMemberCodeInsertCommand;
-        SQLiteParameter mobjDBMemberCodeInsertMemberParameter;
         SQLiteParameter mobjDBMemberCodeInsertCodeIdParameter;
+        SQLiteParameter mobjDBMemberCodeInsertMemberParameter;
         SQLiteParameter mobjDBMemberCodeInsertLinesParameter;
 
         SQLiteCommand mobjDBCodeReferenceInsertCommand;
@@ -843,11 +843,11 @@ namespace Gizmox.SoldeLia.Migration.Common
                      "INSERT INTO [Codes]([Id],[Member],[Lines]) " +
                      "VALUES (@Id, @Member, @Lines);";
 
-                mobjDBMemberCodeInsertMemberParameter = new SQLiteParameter("@Id", DbType.Int64);
-                mobjDBMemberCodeInsertCommand.Parameters.Add(mobjDBMemberCodeInsertMemberParameter);
-
-                mobjDBMemberCodeInsertCodeIdParameter = new SQLiteParameter("@Member", DbType.Int64);
+                mobjDBMemberCodeInsertCodeIdParameter = new SQLiteParameter("@Id", DbType.Int64);
                 mobjDBMemberCodeInsertCommand.Parameters.Add(mobjDBMemberCodeInsertCodeIdParameter);
+
+                mobjDBMemberCodeInsertMemberParameter = new SQLiteParameter("@Member", DbType.Int64);
+                mobjDBMemberCodeInsertCommand.Parameters.Add(mobjDBMemberCodeInsertMemberParameter);
 
                 mobjDBMemberCodeInsertLinesParameter = new SQLiteParameter("@Lines", DbType.Int32);
                 mobjDBMemberCodeInsertCommand.Parameters.Add(mobjDBMemberCodeInsertLinesParameter);
@@ -859,12 +859,12 @@ namespace Gizmox.SoldeLia.Migration.Common
         /// Each value is placed into the column named by the parameter it is assigned to, as set up
         /// in EnsureMemberCodeInsertCommand.
         /// </summary>
-        internal void CreateDatabaseMemberCode(long lngCodeId, long lngMethodId, int intLineOfCodes)
+        internal void CreateDatabaseMemberCode(long lngMethodId, long lngCodeId, int intLineOfCodes)
         {
             EnsureMemberCodeInsertCommand();
 
-            mobjDBMemberCodeInsertCodeIdParameter.Value = lngCodeId;
             mobjDBMemberCodeInsertMemberParameter.Value = lngMethodId;
+            mobjDBMemberCodeInsertCodeIdParameter.Value = lngCodeId;
             mobjDBMemberCodeInsertLinesParameter.Value = intLineOfCodes;
             mobjDBMemberCodeInsertCommand.ExecuteNonQuery();
         }

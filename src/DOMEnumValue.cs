@@ -9,14 +9,14 @@ namespace Gizmox.SoldeLia.Migration.Common
   {
     private readonly DOMType mobjDeclaringType;
     private readonly string mstrEnumName;
-    private readonly bool mblnEnumExists;
+    private readonly bool mblnIsMissing;
 
-    public DOMEnumValue(DOMType objDeclaringType, string strEnumName, bool blnEnumExists)
+    public DOMEnumValue(DOMType objDeclaringType, string strEnumName, bool blnIsMissing)
       : base(objDeclaringType.Mappings)
     {
       mobjDeclaringType = objDeclaringType;
       mstrEnumName = strEnumName;
-      mblnEnumExists = blnEnumExists;
+      mblnIsMissing = blnIsMissing;
     }
 
     public override string Name
@@ -41,7 +41,7 @@ namespace Gizmox.SoldeLia.Migration.Common
     {
       get
       {
-        return mblnEnumExists;
+        return mblnIsMissing;
       }
     }
 

@@ -2,86 +2,77 @@ namespace Gizmox.SoldeLia.Migration.Common {
 	using System;
 	using System.Collections;
 	using System.Windows.Forms;
-	
-	internal partial class DOMDatabaseFileViewer : Form, IComparer {
+	// Partial
+	partial class DOMDatabaseFileViewer : Form, IComparer {
+		private readonly DOMDatabase mobjDOMDatabase;
 		/// <summary>
-		/// Loads children lazily: until opened it holds one placeholder child, so an expand sign
-		/// shows without reading the folder.
+		/// Without a database, OnLoad adds no root and the tree stays empty.
 		/// </summary>
-		public class DOMDatabaseFileViewerNode : TreeNode {
-			protected bool HasNodes {
-				get { return (this.Nodes.Count > 0); }
-				set {
-					if (value) {
-						// Only when childless, so a second true adds no second placeholder.
-						if (this.Nodes.Count == 0) this.Nodes.Add(new DOMDatabaseFileViewerEmptyNode());
-					} else {
-						this.Nodes.Clear();
-					} // if
-				} // set
-			} // HasNodes
-			protected bool IsLoaded {
-				get {
-					// Loaded unless the sole child is the placeholder; a childless node also
-					// counts as loaded.
-					return ((this.Nodes.Count != 1) || !(this.Nodes[0] is DOMDatabaseFileViewerEmptyNode));
-				} // get
-			} // IsLoaded
+		public DOMDatabaseFileViewer() {
+			this.InitializeComponent();
+		} // DOMDatabaseFileViewer
 
-			internal void Load() {
-				if (!this.IsLoaded) {
-					// Drops the placeholder before the real children go in.
-					this.Nodes.Clear();
-					this.LoadNodes();
+		public DOMDatabaseFileViewer(DOMDatabase objDOMDatabase) {
+			this.InitializeComponent();
+			mobjDOMDatabase = objDOMDatabase;
+		} // DOMDatabaseFileViewer
+
+		protected override void OnLoad(EventArgs e) {
+			base.OnLoad(e);
+
+			mobjFolderTree.SuspendLayout();
+			mobjFolderTree.Nodes.Clear();
+			mobjFolderTree.Sorted = true;
+			mobjFolderTree.TreeViewNodeSorter = this;
+
+			if (mobjDOMDatabase != null) mobjFolderTree.Nodes.Add(new DOMDatabaseFileViewerFolderNode(mobjDOMDatabase.ProjetFolder));
+			mobjFolderTree.ResumeLayout();
+		} // OnLoad
+		public int Compare(object x, object y) {
+			return 1;
+		} // Compare
+		private void mobjFolderTree_BeforeExpand(object sender, TreeViewCancelEventArgs e) {
+			try {
+				DOMDatabaseFileViewerFolderNode objDOMDatabaseFileViewerFolderNode = e.Node as DOMDatabaseFileViewerFolderNode;
+				if (objDOMDatabaseFileViewerFolderNode != null) {
+					// Fills the branch before it opens; later expands find it loaded and do not
+					// reread the folder.
+					objDOMDatabaseFileViewerFolderNode.Load();
+					objDOMDatabaseFileViewerFolderNode.ImageKey = "FolderOpen";
 				} // if
-			} // Load
+			} catch (Exception exp) {
+				// Errors are shown, not rethrown; Cancel stays unset, so the branch still opens.
+				MessageBox.Show(exp.ToString());
+			} // try
+		} // mobjFolderTree_BeforeExpand
+		private void mobjFolderTree_AfterSelect(object sender, TreeViewEventArgs e) {
+			try {
+				mobjTypesList.SuspendLayout();
+				// Cleared first, so any other node type leaves the list empty.
+				mobjTypesList.Items.Clear();
 
-			protected virtual void LoadNodes() {
-			} // LoadNodes
-		} // DOMDatabaseFileViewerNode
-
-		public class DOMDatabaseFileViewerEmptyNode : TreeNode {
-		} // DOMDatabaseFileViewerEmptyNode
-
-		public class DOMDatabaseFileViewerFolderNode : DOMDatabaseFileViewerNode {
-			private DOMDatabaseFolder mobjFolder;
-			public DOMDatabaseFolder Folder {
-				get { return mobjFolder; }
-				set { mobjFolder = value; }
-			} // Folder
-			protected override void LoadNodes() {
-				foreach (DOMDatabaseFolder objFolder in mobjFolder.Folders) this.CreateSubFolderNode(objFolder);
-				foreach (DOMDatabaseFile objFile in mobjFolder.Files) this.LoadFile(objFile);
-			} // LoadNodes
-			internal DOMDatabaseFileViewerFolderNode(DOMDatabaseFolder objFolder) {
-				mobjFolder = objFolder;
-				Text = mobjFolder.Name.Replace("%20", " ");
-				ImageKey = SelectedImageKey = "Folder";
-				// Even an empty folder gets a placeholder; opening it then leaves no children,
-				// which counts as loaded.
-				HasNodes = true;
-			} // DOMDatabaseFileViewerFolderNode
-			private void CreateSubFolderNode(DOMDatabaseFolder objFolder) {
-				DOMDatabaseFileViewerFolderNode treeViewSubFolder = new DOMDatabaseFileViewerFolderNode(objFolder);
-				this.Nodes.Add(treeViewSubFolder);
-			} // CreateSubFolderNode
-			private void LoadFile(DOMDatabaseFile objFile) {
-				DOMDatabaseFileViewerFileNode objDOMDatabaseFileViewerFileNode = new DOMDatabaseFileViewerFileNode(objFile);
-				this.Nodes.Add(objDOMDatabaseFileViewerFileNode);
-			} // LoadFile
-		} // DOMDatabaseFileViewerFolderNode
-
-		public class DOMDatabaseFileViewerFileNode : DOMDatabaseFileViewerNode {
-			private DOMDatabaseFile mobjFile;
-			public DOMDatabaseFile File {
-				get { return mobjFile; }
-				set { mobjFile = value; }
-			} // File
-			public DOMDatabaseFileViewerFileNode(DOMDatabaseFile objFile) {
-				mobjFile = objFile;
-				ImageKey = SelectedImageKey = "File";
-				Text = objFile.Name;
-			} // DOMDatabaseFileViewerFileNode
-		} // DOMDatabaseFileViewerFileNode
+				DOMDatabaseFileViewerFileNode objDOMDatabaseFileViewerFileNode = e.Node as DOMDatabaseFileViewerFileNode;
+				if (objDOMDatabaseFileViewerFileNode != null) {
+					foreach (DOMDatabaseType type in objDOMDatabaseFileViewerFileNode.File.Types) mobjTypesList.Items.Add(type.Name).ImageKey = "Type";
+				} else {
+					DOMDatabaseFileViewerFolderNode objDOMDatabaseFileViewerFolderNode = e.Node as DOMDatabaseFileViewerFolderNode;
+					if (objDOMDatabaseFileViewerFolderNode != null) {
+						// A folder lists types of its own files only, not its subfolders', read
+						// straight from Folder.Files without expanding.
+						foreach (DOMDatabaseFile file in objDOMDatabaseFileViewerFolderNode.Folder.Files) foreach (DOMDatabaseType type in file.Types) mobjTypesList.Items.Add(type.Name).ImageKey = "Type";
+					} // if
+				} //if
+				mobjTypesList.ResumeLayout();
+			} catch (Exception exp) {
+				MessageBox.Show(exp.ToString());
+			} // try
+		} // mobjFolderTree_AfterSelect
+		private void mobjFolderTree_AfterCollapse(object sender, TreeViewEventArgs e) {
+			DOMDatabaseFileViewerFolderNode treeFolderObjectNode = e.Node as DOMDatabaseFileViewerFolderNode;
+			if (treeFolderObjectNode != null) {
+				// Restores the closed image set in BeforeExpand.
+				treeFolderObjectNode.ImageKey = "Folder";
+			} // if
+		} // mobjFolderTree_AfterCollapse
 	} // DOMDatabaseFileViewer
 }

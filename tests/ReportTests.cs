@@ -153,7 +153,8 @@ namespace Known
 				}
 
 				string strOutbox = Path.Combine(objStep.MigrationDataDir, "Outbox");
-				for (int intTry = 0; intTry < 100 && !(Directory.Exists(strOutbox) && Directory.GetFiles(strOutbox, "*.eml").Length > 0); intTry++)
+				// The helper writes the mail as it goes, so the wait lasts until its attachment is named.
+				for (int intTry = 0; intTry < 100 && !(Directory.Exists(strOutbox) && Directory.GetFiles(strOutbox, "*.eml").Any(strFile => File.ReadAllText(strFile).Contains("Report.zip"))); intTry++)
 				{
 					Thread.Sleep(100);
 				}

@@ -52,9 +52,9 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
                 MethodBody objMethodBody = objMethodDefinition.Body;
                 if (objMethodBody != null)
                 {
-                    // Keyed by metadata token, so each referenced type or member is added once
-                    // however often the body uses it.
-                    Dictionary<MetadataToken, MemberReference> objReferencedMembers = new Dictionary<MetadataToken,MemberReference>();
+                    // Keyed by metadata token, or by name where the token is unassigned, so each referenced
+                    // type or member is added once however often the body uses it.
+                    Dictionary<object, MemberReference> objReferencedMembers = new Dictionary<object, MemberReference>();
                     //#Variables
                     foreach (VariableDefinition objVariableDefinition in objMethodBody.Variables)
                     {
@@ -116,7 +116,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         }
 
         #region Methods
-        private void ReadInstruction(Dictionary<MetadataToken, MemberReference> objReferencedMembers, Instruction objInstruction)
+        private void ReadInstruction(Dictionary<object, MemberReference> objReferencedMembers, Instruction objInstruction)
         {
             if (objInstruction != null)
             {
@@ -135,7 +135,7 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
                 }
             }
         }
-        private void ReadVariable(Dictionary<MetadataToken, MemberReference> objReferencedMembers, VariableDefinition objVariableDefinition)
+        private void ReadVariable(Dictionary<object, MemberReference> objReferencedMembers, VariableDefinition objVariableDefinition)
         {
             if (objVariableDefinition != null)
             {
@@ -149,23 +149,12 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
             }
         }
 
-        private static void AddReference(Dictionary<MetadataToken, MemberReference> objReferencedMembers, MemberReference objMemberReference)
+        private static void AddReference(Dictionary<object, MemberReference> objReferencedMembers, MemberReference objMemberReference)
         {
+            // Unassigned tokens are shared by distinct types, so those references are keyed by their
+            // full name instead.
             MetadataToken objToken = objMemberReference.MetadataToken;
-            if (objToken.RID == 0)
-            {
-                // Unassigned tokens are shared by distinct types, so each distinct name gets its own key
-                // taken from the top of the RID range.
-                foreach (MemberReference objExisting in objReferencedMembers.Values)
-                {
-                    if (objExisting.MetadataToken.RID == 0 && objExisting.FullName == objMemberReference.FullName)
-                    {
-                        return;
-                    }
-                }
-                objToken = new MetadataToken(objToken.TokenType, (uint)(0x00FFFFFF - objReferencedMembers.Count));
-            }
-            objReferencedMembers[objToken] = objMemberReference;
+            objReferencedMembers[objToken.RID == 0 ? (object)objMemberReference.FullName : objToken] = objMemberReference;
         }
         #endregion
     }

@@ -640,10 +640,8 @@ namespace Gizmox.SoldeLia.Migration.Analyzer
             if (EnsureReport())
             {
                 string strReportArchive = GetReportArchiveFileName();
-                // Any archive already at that path is removed, and the archive is built again from
-                // the report as it is now.
-                if (File.Exists(strReportArchive))
-                    File.Delete(strReportArchive);
+                // The archive is built again each time from the report as it is now; creating it
+                // replaces any archive already at that path.
                 ZipArchive objZipFile = ZipArchive.Create(strReportArchive);
                 objZipFile.Open();
                 objZipFile.AddDirecotory(this.GetReportDirectory());

@@ -88,8 +88,8 @@ namespace Gizmox.SoldeLia.Migration.Common.Providers
         public override IEnumerable<string> GetEnumNames()
         {
             // Enum.GetNames lists the names in the order of GetEnumValues, so the n-th name matches
-            // the n-th value, and values that share a number keep their own names. For a generic
-            // type, GetEnumValues is empty, so this becomes an empty array.
+            // the n-th value, and values that share a number keep their own names. A generic type,
+            // whose GetEnumValues is empty, gets an empty array.
             if (marrEnumNames == null)
             {
                 marrEnumNames = mobjType.IsGenericType ? new string[0] : Enum.GetNames(mobjType);

@@ -4322,7 +4322,7 @@ namespace Gizmox.SoldeLia.Migration.Common
 				if (blnForceLoading)
 				{
 					DOMDatabaseType objDTPropertyType = LoadType(objDOMMissingMember.MemberType);
-					DOMDatabaseMember objDatabaseMember = objDatabaseType.CreateMember(objDOMMissingMember.Name, objDTPropertyType, DOMDatabaseEntityKind.Unknown, GetModifiers(objDOMMissingMember.MemberType, objDOMMissingMember.IsStatic ? DOMDatabaseModifiers.Static : DOMDatabaseModifiers.None), null, -1, null);
+					DOMDatabaseMember objDatabaseMember = objDatabaseType.CreateMember(objDOMMissingMember.Name, objDTPropertyType, DOMDatabaseEntityKind.Unknown, GetModifiers(objDOMMissingMember.MemberType, objDOMMissingMember.IsStatic ? DOMDatabaseModifiers.Static : DOMDatabaseModifiers.None) | DOMDatabaseModifiers.IsMissing, null, -1, null);
 					objDatabaseMember.DatabaseStatus = DOMDatabaseStatus.Loaded;
 					objDOMMissingMember.DatabaseEntity = objDatabaseMember;
 				}

@@ -115,7 +115,8 @@ namespace Gizmox.SoldeLia.Migration.Common {
                 return new DOMDatabaseQueryName(strValue, enmComparison);
             }
             else {
-                return new DOMDatabaseQueryName("", DOMDatabaseQueryNameComparison.Normal);
+                // No text means no name, which a query reads as not set.
+                return null;
             }
         }
 
@@ -822,7 +823,7 @@ namespace Gizmox.SoldeLia.Migration.Common {
                         if (this.DisplayName == objMemberQuery.DisplayName && this.DisplayValue == objMemberQuery.DisplayValue && this.IgnoreCanRead == objMemberQuery.IgnoreCanRead) {
                             if (this.IgnoreCanWrite == objMemberQuery.IgnoreCanWrite && this.IgnoreIsStatic == objMemberQuery.IgnoreIsStatic && this.IgnoreMemberType == objMemberQuery.IgnoreMemberType) {
                                 if (this.IsInheritable == objMemberQuery.IsInheritable && this.IsStatic == objMemberQuery.IsStatic && this.MemberType == objMemberQuery.MemberType) {
-                                    if (this.Name.Value == objMemberQuery.Name.Value) {
+                                    if ((this.Name == null ? null : this.Name.Value) == (objMemberQuery.Name == null ? null : objMemberQuery.Name.Value)) {
                                         return true;
                                     }
                                 }

@@ -404,9 +404,8 @@ namespace Gizmox.SoldeLia.Migration.Common
 		{
 			get
 			{
-				// Pointers report themselves as arrays as well, so code that branches on IsArray
-				// handles pointers alongside arrays.
-				return true;
+				// A pointer is never an array, whatever the element type reports.
+				return false;
 			}
 		}
 

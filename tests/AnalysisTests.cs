@@ -78,6 +78,30 @@ namespace AssessmentTool.Tests
 		}
 
 		[Fact]
+		public void APointerIsNoArrayAndAnArrayTakesNoPointer()
+		{
+			using (ILMappings objMappings = Samples.Analyse())
+			{
+				DOMType objInt = objMappings.GetType("System.Int32", null);
+				Assert.False(objInt.MakePointerType().IsArray);
+				Assert.False(objInt.MakeArrayType().IsAssignableFrom(objInt.MakePointerType()));
+				Assert.True(objInt.MakeArrayType().IsAssignableFrom(objInt.MakeArrayType()));
+			}
+		}
+
+		[Fact]
+		public void AMissingMemberIsListedAsMissingWhateverItsTypeIs()
+		{
+			using (ILMappings objMappings = Samples.Analyse())
+			{
+				DOMType objStore = objMappings.GetType("SampleLib.Store", null);
+				DOMMissingMember objGone = new DOMMissingMember(objStore, "Gone", objMappings.GetType("System.Int32", null), null);
+				objMappings.Database.LoadType(objStore).GetMemberByEntity(objGone, true);
+				Assert.Contains(objMappings.Database.MissingMembers, objMember => objMember.Name == "Gone");
+			}
+		}
+
+		[Fact]
 		public void ACodeDependencyIsStoredOncePerPairWithItsCount()
 		{
 			using (ILMappings objMappings = Samples.Analyse())

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Gizmox.SoldeLia.Migration.Common;
@@ -111,6 +112,17 @@ namespace AssessmentTool.Tests
 				// The item editor shows the name as text and reads it back the same way.
 				Assert.Equal(objName.Comparison, ((DOMDatabaseQueryName)(string)objName).Comparison);
 			}
+		}
+
+		[Fact]
+		public void AClearedNameIsNotSetAndItemsWithoutANameStillCompare()
+		{
+			// The item editor's grid reads a cleared name through the converter.
+			Assert.Null(TypeDescriptor.GetConverter(typeof(DOMDatabaseQueryName)).ConvertFrom(""));
+			Assert.True(new DOMDatabaseMemberQueryItem(null).Equals(new DOMDatabaseMemberQueryItem(null)));
+			DOMDatabaseMemberQueryItem objNamed = new DOMDatabaseMemberQueryItem(null);
+			objNamed.Name = "Name";
+			Assert.False(new DOMDatabaseMemberQueryItem(null).Equals(objNamed));
 		}
 
 		[Fact]

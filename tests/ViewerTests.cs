@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -147,6 +148,86 @@ namespace AssessmentTool.Tests
 				Assert.EndsWith(@"\SampleApp\MainForm\getpid() : Int32", objTree.SelectedNode.FullPath);
 				Assert.False(Application.OpenForms.OfType<ListDialog>().Any());
 				objViewer.Close();
+			}
+		}
+
+		/// <summary>
+		/// A list of folders by name on a shown form, with the given columns' tags.
+		/// </summary>
+		private static ExtendedListView FolderList(Form objForm, params string[] arrTags)
+		{
+			ExtendedListView objList = new ExtendedListView();
+			foreach (string strTag in arrTags)
+			{
+				objList.Columns.Add(new ColumnHeader { Text = strTag ?? "Untagged", Tag = strTag });
+			}
+			objForm.Controls.Add(objList);
+			objForm.Show();
+			return objList;
+		}
+
+		[Fact]
+		public void AListSortsValuesThatRunIntoTheirRowNumbersAndAnUntaggedColumnDoesNotSort()
+		{
+			using (Form objForm = new Form())
+			using (Timer objTimer = new Timer())
+			{
+				ExtendedListView objList = FolderList(objForm, null, "Name");
+				// "C1" in row 1 and "C" in row 11 would read alike with their row numbers after them.
+				DirectoryInfo[] arrFolders = new[] { "C1", "B2", "B3", "B4", "B5", "B6", "B7", "B8", "B9", "B10", "C" }.Select(strName => new DirectoryInfo(strName)).ToArray();
+				objList.Objects = arrFolders;
+				// A failed sort shows its error in a message box, which the timer notes and closes.
+				List<string> objShown = new List<string>();
+				objTimer.Interval = 100;
+				objTimer.Tick += delegate
+				{
+					foreach (Form objOpen in Application.OpenForms.Cast<Form>().Where(objOpen => objOpen != objForm).ToArray())
+					{
+						objShown.Add(objOpen.Text);
+						objOpen.Close();
+					}
+				};
+				objTimer.Start();
+				RaiseOnListView(objList, "OnColumnClick", new ColumnClickEventArgs(0));
+				RaiseOnListView(objList, "OnColumnClick", new ColumnClickEventArgs(1));
+				Assert.Empty(objShown);
+				Assert.Equal(arrFolders.Select(objFolder => objFolder.Name).OrderBy(strName => strName, StringComparer.CurrentCulture), objList.Objects.Cast<DirectoryInfo>().Select(objFolder => objFolder.Name));
+			}
+		}
+
+		[Fact]
+		public void CheckedObjectsHoldTheBoundChecksAndTheUsersOwn()
+		{
+			using (Form objForm = new Form())
+			{
+				ExtendedListView objList = FolderList(objForm, "Name");
+				objList.CheckBoxes = true;
+				objList.CheckBoxBindingProperty = "Exists";
+				DirectoryInfo objThere = new DirectoryInfo(Path.GetTempPath());
+				DirectoryInfo objGone = new DirectoryInfo(Path.Combine(Samples.NewFolder(), "gone"));
+				objList.Objects = new object[] { objThere, objGone };
+				Assert.Equal(new object[] { objThere }, objList.CheckedObjects);
+
+				// Without the virtual list the native check box sets the item's Checked.
+				objList.UseVirtualList = false;
+				objList.Objects = new object[] { objThere, objGone };
+				objList.Items[1].Checked = true;
+				Assert.Equal(new object[] { objThere, objGone }, objList.CheckedObjects);
+			}
+		}
+
+		[Fact]
+		public void AnItemWithoutAnImageStillDrawsBesideTheSmallImages()
+		{
+			using (Form objForm = new Form())
+			using (Bitmap objBitmap = new Bitmap(100, 20))
+			using (Graphics objGraphics = Graphics.FromImage(objBitmap))
+			{
+				ExtendedListView objList = FolderList(objForm, "Name");
+				objList.SmallImageList = new ImageList();
+				objList.SmallImageList.Images.Add("Folder", new Bitmap(16, 16));
+				objList.Objects = new object[] { new DirectoryInfo("NoImage") };
+				RaiseOnListView(objList, "OnDrawItem", new DrawListViewItemEventArgs(objGraphics, objList.Items[0], new Rectangle(0, 0, 100, 20), 0, ListViewItemStates.Default));
 			}
 		}
 

@@ -255,7 +255,8 @@ namespace Gizmox.VSMigraionIntegration.Controls
 
     /// <summary>
     /// Sorts the bound array in place by the clicked column's property, then rebinds. Values are
-    /// compared as strings with a running index appended, so equal values still get distinct keys.
+    /// compared as strings with a fixed-width running index appended, so equal values still get
+    /// distinct keys.
     /// </summary>
     void ExtendedListView_ColumnClick(object sender, ColumnClickEventArgs e)
     {
@@ -267,7 +268,7 @@ namespace Gizmox.VSMigraionIntegration.Controls
 
         #region comparer 2.0
 
-        string strProperty = Columns[e.Column].Tag.ToString();
+        string strProperty = this.ConvertToString(Columns[e.Column].Tag);
 
         if ((mobjObjects != null) && (mobjObjects.Length > 0))
         {
@@ -280,7 +281,7 @@ namespace Gizmox.VSMigraionIntegration.Controls
             {
               intIndex++;
               strValue = this.ConvertToString(objProperty.GetValue(objObject, null));
-              objDic.Add(string.Format("{0}{1}", strValue, intIndex.ToString()), objObject);
+              objDic.Add(string.Format("{0}{1}", strValue, intIndex.ToString("D10")), objObject);
             }
 
             objDic.Values.CopyTo(mobjObjects, 0);
@@ -348,7 +349,11 @@ namespace Gizmox.VSMigraionIntegration.Controls
         // 16 pixels as the check area.
         objRectangle.Width = 16;
         objRectangle.Height = 16;
-        e.Graphics.DrawImage(objImages.Images[e.Item.ImageKey], objRectangle);
+        Image objImage = objImages.Images[e.Item.ImageKey];
+        if (objImage != null)
+        {
+          e.Graphics.DrawImage(objImage, objRectangle);
+        }
 
       }
     }
@@ -418,6 +423,17 @@ namespace Gizmox.VSMigraionIntegration.Controls
           this.OnItemChecked(new ItemCheckedEventArgs(objItem));
         }
       }
+    }
+
+    protected override void OnItemChecked(ItemCheckedEventArgs e)
+    {
+      // The native check box toggles Checked alone, so IsChecked is copied here as well.
+      ExtendedListViewItem objItem = e.Item as ExtendedListViewItem;
+      if (objItem != null)
+      {
+        objItem.IsChecked = objItem.Checked;
+      }
+      base.OnItemChecked(e);
     }
 
     protected override void OnRetrieveVirtualItem(RetrieveVirtualItemEventArgs e)
@@ -552,6 +568,7 @@ namespace Gizmox.VSMigraionIntegration.Controls
               if (objChekedProperty != null)
               {
                 objReturn.Checked = Convert.ToBoolean(objChekedProperty.GetValue(objObject, null));
+                objReturn.IsChecked = objReturn.Checked;
               }
             }
 
